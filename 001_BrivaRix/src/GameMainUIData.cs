@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//游戏界面数据
+public class GameMainUIData:IUIData
+{
+}
