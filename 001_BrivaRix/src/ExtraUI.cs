@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Plain class, not a MonoBehaviour, so Unity never calls Start or Update here.

@@ -66,6 +66,8 @@ public interface IPlayViewController
     /// <param name="isPause"></param>
     void Pause(bool isPause);
 
+    void FlyCoins(int count);
+
     List<GuideCellController> GetInputGridCard(List<string> idList);
 
     List<GuideCellController> GetRecordGridCard(List<string> idList);
@@ -85,6 +87,7 @@ public class PlayViewController : MonoSingleton<PlayViewController>, IPlayViewCo
 {
     private IWordBound2UIController boundCtrl;
     private WordBoundPlayViewController wordBoundPlayViewController;
+    private bool isDialogPause;
 
     /// <summary>
     /// Window cleanup runs before the UI manager closes the window, and only when a controller is
@@ -112,6 +115,31 @@ public class PlayViewController : MonoSingleton<PlayViewController>, IPlayViewCo
     public void PlayNext()
     {
         boundCtrl.PlayGame();
+    }
+
+    /// <summary>
+    /// The level is paused when a dialog opens over the play window and resumed when none is left.
+    /// </summary>
+    private void Update()
+    {
+        if (wordBoundPlayViewController != null)
+        {
+            Transform win = wordBoundPlayViewController.transform;
+            bool isPause = false;
+            for (int i = win.GetSiblingIndex() + 1; i < win.parent.childCount; i++)
+            {
+                UIWindowBase above = win.parent.GetChild(i).GetComponent<UIWindowBase>();
+                isPause |= above != null && above.windowData.UIType == UIType.UIDialogType;
+            }
+            if (isPause != isDialogPause)
+            {
+                isDialogPause = isPause;
+                if (isPause)
+                    MonoSingleton<PlaySaveMgr>.Instance.PlayController.PauseGame();
+                else
+                    Pause(false);
+            }
+        }
     }
 
     public float HeightWidthProportion()

@@ -504,6 +504,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 		yield return null;
 		yield return null;
       	gameController.ShowGameViewUI("LevelCompleteUI");
+		InsertAds ();
 	}
 
 	/// <summary>
@@ -524,7 +525,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
         return gameController.GetLevel(levelID);
     }
 
-    public Chapter GetChapterData(LevelData levelData)
+    public ChapterBaseInfo GetChapterData(LevelData levelData)
     {
         return gameController.GetChapter(levelData);
     }

@@ -4,8 +4,6 @@ using UnityEngine.SceneManagement;
 using HiStudioGames.Common;
 using HiStudioGames.Utils;
 using UnityEngine.UI;
-using Newtonsoft.Json.Linq;
-using HiStudioGames.Home;
 //隐私弹窗
 public class PrivacyUI : MonoBehaviour
 {

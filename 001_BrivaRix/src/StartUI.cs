@@ -1,15 +1,11 @@
-using DG.Tweening;
 using BrivaRix.Common;
 using BrivaRix.Common.Enum;
 using BrivaRix.NorteFen.Controller;
-using BrivaRix.NorteFen.Model;
 using BrivaRix.NorteFen.View;
 using BrivaRix.NorteFen.View.Data;
 using BrivaRix.UIFramework;
 using HiStudioGames.Analytics;
-using HiStudioGames.Utils.BaseUI;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,11 +1,9 @@
-using DG.Tweening;
 using BrivaRix.Common;
 using BrivaRix.Common.Enum;
 using BrivaRix.NorteFen.Controller;
 using BrivaRix.NorteFen.View;
 using BrivaRix.NorteFen.View.Data;
 using BrivaRix.UIFramework;
-using HiStudioGames.Utils.BaseUI;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

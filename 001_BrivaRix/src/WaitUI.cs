@@ -1,8 +1,5 @@
 using BrivaRix.Common;
 using BrivaRix.Common.Enum;
-using BrivaRix.Game.Levels;
-using BrivaRix.GameBox.Configs;
-using BrivaRix.GameBox.Model;
 using BrivaRix.NorteFen.Controller;
 using BrivaRix.NorteFen.View;
 using BrivaRix.NorteFen.View.Data;

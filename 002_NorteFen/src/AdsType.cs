@@ -1,9 +1,3 @@
-using BrivaRix.Analytics;
-using BrivaRix.Common.Enum;
-using BrivaRix.Common.Interface;
-using BrivaRix.Utils;
-using HiStudioGames.Ads;
-using UnityEngine;
 
 /// <summary>
 /// Insert names interstitial ads; the values mark which ad format a call concerns.

@@ -1,10 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrivaRix.Common.Enum;
-using BrivaRix.NorteFen;
 using HiStudioGames.App;
-using HiStudioGames.Notification;
 using HiStudioGames.Utils;
 using UnityEngine;
 

@@ -1,8 +1,7 @@
-using BrivaRix.Analytics;
 using BrivaRix.Common.Interface;
 using HiStudioGames.App;
-using HiStudioGames.Utils;
-using UnityEngine;
+using System;
+using Unity.Notifications.iOS;
 
 /// <summary>
 /// 苹果通知
@@ -39,8 +38,18 @@ public class AppleNotification : MonoSingleton<AppleNotification>
         // copies.
         CleanNotification();
 
+        // 与本地推送相同：第1、3、6、10、15天的19:00
+        int dayCount = 0;
         for (int i = 0; i < repeatTimes; i++)
         {
+            dayCount += i + 1;
+            DateTime time = DateTime.Today.AddDays(dayCount).AddHours(19);
+            iOSNotificationCenter.ScheduleNotification(new iOSNotification
+            {
+                Identifier = (1001 + i).ToString(),
+                Body = message,
+                Trigger = new iOSNotificationCalendarTrigger { Year = time.Year, Month = time.Month, Day = time.Day, Hour = time.Hour, Minute = time.Minute },
+            });
         }
     }
 
@@ -94,6 +103,7 @@ public class AppleNotification : MonoSingleton<AppleNotification>
     {
         if (AppService.DistChannels == HiStudioGames.Common.DistChannels.IOS)
         {
+            iOSNotificationCenter.RemoveAllScheduledNotifications();
         }
     }
 }

@@ -1,6 +1,3 @@
-using BrivaRix;
-using BrivaRix.Common;
-using UnityEngine;
 
 namespace ConfigDataNameSpace
 {

@@ -6,7 +6,7 @@ using HiStudioGames.Analytics;
 using HiStudioGames.App;
 using HiStudioGames.Notification;
 using HiStudioGames.Utils;
-using UnityEngine;
+using BrivaRix.NorteFen.Controller;
 
 namespace BrivaRix.NorteFen
 {
@@ -39,6 +39,10 @@ namespace BrivaRix.NorteFen
         /// Banner广告冷却时间
         /// </summary>
         internal int BannerCD { get { return (int)(this.initBannerCD - Math.Ceiling((DateTime.Now - lastBannerHidenTime).TotalSeconds)); } }
+        /// <summary>
+        /// 今天已看完的视频广告次数
+        /// </summary>
+        internal int TodayRVCount { get { return UnityEngine.PlayerPrefs.GetString("RVShowDay") == DateTime.Now.ToString("yyyyMMdd") ? UnityEngine.PlayerPrefs.GetInt("RVShowCount") : 0; } }
         /// <summary>
         /// Banner广告显示状态
         /// </summary>
@@ -100,6 +104,7 @@ namespace BrivaRix.NorteFen
                 // players can still watch rewarded videos. The SDK must also report one as loaded.
                 if (AdsService.IsRewardVideoAvailable()
                     && this.RewardVideoCD <= 0
+                    && this.TodayRVCount < this.gameController.AppParamsController.DailyAdRShowMaxLimite
                     && this.gameController.GetAdConfig(AdsType.Reward).StartLevelId <= this.gameController.MaxLevelId)
                     return true;
                 else
@@ -179,6 +184,8 @@ namespace BrivaRix.NorteFen
                 if (rewardVideoStatus == RewardVideoStatus.Completed)
                 {
                     this.lastRVOpenTime = DateTime.Now;
+                    UnityEngine.PlayerPrefs.SetInt("RVShowCount", this.TodayRVCount + 1);
+                    UnityEngine.PlayerPrefs.SetString("RVShowDay", DateTime.Now.ToString("yyyyMMdd"));
                 }
                 callback(rewardVideoStatus);
                 // 回调后显示banner

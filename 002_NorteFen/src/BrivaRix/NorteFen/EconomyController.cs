@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using BrivaRix.NorteFen;
 using BrivaRix.Analytics;
 using BrivaRix.Common.Enum;
 

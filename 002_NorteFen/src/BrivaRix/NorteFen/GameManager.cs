@@ -1,5 +1,4 @@
 using BrivaRix.Common.Interface;
-using HiStudioGames.App;
 using UnityEngine;
 
 namespace BrivaRix.NorteFen

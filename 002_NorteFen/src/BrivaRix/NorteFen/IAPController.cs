@@ -1,17 +1,14 @@
 using BrivaRix.Analytics;
 using BrivaRix.Common.Enum;
 using BrivaRix.Common.Interface;
-using BrivaRix.Utils;
 using HiStudioGames.App;
 using HiStudioGames.Common;
 using HiStudioGames.IAP;
 using HiStudioGames.Utils;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DataStorage = HiStudioGames.Utils.DataStorage;
 
 namespace BrivaRix.NorteFen
 {

@@ -1,6 +1,5 @@
 using BrivaRix.Analytics;
 using BrivaRix.Common.Interface;
-using BrivaRix.Utils;
 using HiStudioGames.App;
 using HiStudioGames.Notification;
 using HiStudioGames.Utils;

@@ -1,12 +1,6 @@
 using BrivaRix.HiBase.Common;
-using BrivaRix.CallaVikView.View;
 using System;
 using UnityEngine;
-using PlayHint = BrivaRix.CallaVik.WordBound.PlayHint;
-using IAudioController = BrivaRix.CallaVik.WordBound.IAudioController;
-using PlayState = BrivaRix.CallaVik.WordBound.PlayState;
-using PlayStateController = BrivaRix.CallaVik.WordBound.PlayStateController;
-using PlayStateInfo = BrivaRix.CallaVik.WordBound.PlayStateInfo;
 
 namespace BrivaRix.CallaVikView.View
 {
@@ -306,11 +300,11 @@ namespace BrivaRix.CallaVikView.View
             // Resolves level, then chapter, then its background id; the same id names both a
             // texture and an effect.
             LevelData tempLevelData = playController.GetLevelData(CurLevelID);
-            Chapter tempChapter = playController.GetChapterData(tempLevelData);
+            ChapterBaseInfo tempChapter = playController.GetChapterData(tempLevelData);
             // A chapter without a matching texture yields null instead of an exception.
-            if (ResourceManager.TexturePool.ContainsKey(tempChapter.ChapterInfo.BgResourcesId))
+            if (ResourceManager.TexturePool.ContainsKey(tempChapter.config.BgId))
             {
-                sprite = ResourceManager.TexturePool[tempChapter.ChapterInfo.BgResourcesId];
+                sprite = ResourceManager.TexturePool[tempChapter.config.BgId];
             }
             return sprite;
         }
@@ -318,12 +312,12 @@ namespace BrivaRix.CallaVikView.View
         public static GameObject GetBackgroundEffect()
         {
             LevelData tempLevelData = playController.GetLevelData(CurLevelID);
-            Chapter tempChapter = playController.GetChapterData(tempLevelData);
+            ChapterBaseInfo tempChapter = playController.GetChapterData(tempLevelData);
             GameObject temp = null;
             // Returns a new instance, or null when the id has no effect in the pool.
-            if (ResourceManager.EffectPool.ContainsKey(tempChapter.ChapterInfo.BgResourcesId))
+            if (ResourceManager.EffectPool.ContainsKey(tempChapter.config.BgId))
             {
-                temp = ResourceManager.EffectPool[tempChapter.ChapterInfo.BgResourcesId];
+                temp = ResourceManager.EffectPool[tempChapter.config.BgId];
             }
             GameObject go = null;
             if (temp != null)
@@ -341,12 +335,12 @@ namespace BrivaRix.CallaVikView.View
         /// <returns></returns>
         public static BackgroundType GetBackgroundType()
         {
-            // The chapter's Tone value is cast straight to the enum, so its numbers must match the
+            // The chapter's ThemeType value is cast straight to the enum, so its numbers must match the
             // enum members.
             LevelData tempLevelData = playController.GetLevelData(CurLevelID);
-            Chapter tempChapter = playController.GetChapterData(tempLevelData);
+            ChapterBaseInfo tempChapter = playController.GetChapterData(tempLevelData);
 
-            return (BackgroundType)tempChapter.ChapterInfo.Tone;
+            return (BackgroundType)tempChapter.config.ThemeType;
         }
 
         #region 物品栏初始化获取物品逻辑

@@ -1,8 +1,5 @@
 using System;
-using BrivaRix.CallaVikView.View;
 using BrivaRix.HiBase.Common;
-using BrivaRix.HiCommon;
-using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,10 +1,5 @@
-using DG.Tweening;
-using BrivaRix.GoldCoin;
 using BrivaRix.HiBase.Common;
 using BrivaRix.CallaVik.WordBound;
-using BrivaRix.CallaVikView.Animations;
-using BrivaRix.CallaVikView.View;
-using Medal.Controller;
 using UnityEngine;
 using UnityEngine.UI;
 

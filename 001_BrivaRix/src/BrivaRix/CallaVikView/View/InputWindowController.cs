@@ -1,8 +1,5 @@
 using BrivaRix.HiBase.Common;
 using BrivaRix.CallaVik.WordBound;
-using BrivaRix.CallaVikView.Animations;
-using BrivaRix.CallaVikView.View;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

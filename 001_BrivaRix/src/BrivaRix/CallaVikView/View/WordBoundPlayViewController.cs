@@ -1005,6 +1005,15 @@ namespace BrivaRix.CallaVikView.View
             mostCanvas.sortingOrder = GetMostCanvansLayer();
         }
 
+        /// <summary>
+        /// Shown again for the next level: registering again starts it.
+        /// </summary>
+        public override void UIDataChanged(global::IUIData data)
+        {
+            base.UIDataChanged(data);
+            global::MonoSingleton<global::PlayViewController>.Instance.Register(this);
+        }
+
         public void Pause(bool isPause)
         {
             SetPauseState(isPause);

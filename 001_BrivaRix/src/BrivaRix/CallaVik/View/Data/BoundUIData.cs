@@ -1,4 +1,3 @@
-using BrivaRix.HiBase.Common;
 
 namespace BrivaRix.CallaVik.View.Data
 {

@@ -1,0 +1,17 @@
+namespace BrivaRix.CallaVik.WordBound {
+    /// <summary>
+    /// 普通单例
+    /// </summary>
+    public class Singleton<T> where T : class, new() {
+        private static T instance;
+
+        public static T Instance {
+            get {
+                if (instance == null) {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}

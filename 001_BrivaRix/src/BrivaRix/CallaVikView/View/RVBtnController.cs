@@ -1,0 +1,39 @@
+using BrivaRix.CallaVik.WordBound;
+using BrivaRix.UIFramework;
+using UnityEngine;
+
+namespace BrivaRix.CallaVikView.View
+{
+    /// <summary>
+    /// Video button: shown while a rewarded video can be played; a tap opens the video tip dialog.
+    /// </summary>
+    public class RVBtnController : MonoBehaviour
+    {
+        [SerializeField]
+        private GameObject btnPoint;
+
+        /// <summary>
+        /// The item counts and the video state are read from the game's PlayController.
+        /// </summary>
+        private PlayController playController;
+
+        public void Init(WordBoundPlayViewController view, IWordBound2UIController playController)
+        {
+            this.playController = (PlayController)playController;
+            Refresh();
+        }
+
+        public void Refresh()
+        {
+            btnPoint.SetAct(playController.IsCanPlayRV);
+        }
+
+        public void OnClick()
+        {
+            MonoSingleton<AudioManager>.Instance.PlayAudio("s_click");
+            RVTipUIData uiData = new RVTipUIData();
+            uiData.PlayCtrl = this.playController;
+            MonoSingleton<HiUIManager>.Instance.Show(PlayViewManager.GetRVTipUIWindowData(uiData));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 关卡结果
+/// </summary>
+public enum GameState
+{
+    Win,
+}

@@ -1,0 +1,7 @@
+
+/// <summary>
+/// 界面数据
+/// </summary>
+public interface IUIData
+{
+}

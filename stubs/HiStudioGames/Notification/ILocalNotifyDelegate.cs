@@ -1,0 +1,11 @@
+// Stands in for the HiStudioGames SDK: the game's side of local notifications.
+namespace HiStudioGames.Notification
+{
+    public interface ILocalNotifyDelegate
+    {
+        int LocalNotifyEnabled { get; }
+        int[] AllNotifyId { get; }
+        void AddAllNotifications();
+        void OpenViaNotify(string notifySource, bool isResume);
+    }
+}

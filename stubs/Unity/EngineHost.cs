@@ -1,0 +1,431 @@
+// Stand-in for the Unity engine: the host side (scenes, the frame loop and its clock, life cycle, coroutines, taps), used by the player and the tests.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        internal const float DeltaTime = 1f / 30;
+        internal static double clock;
+        internal static int frameCount;
+        internal static readonly List<GameObject> roots = new List<GameObject>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<DG.Tweening.Tween> tweens = new List<DG.Tweening.Tween>();
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static string pendingScene;
+        static AsyncOperation pendingLoad;
+
+        /// <summary>BRIVARIX_DATA, else ~/.brivarix: where PlayerPrefs.json lives.</summary>
+        internal static string DataFolder
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("BRIVARIX_DATA");
+                return string.IsNullOrEmpty(dir) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".brivarix") : dir;
+            }
+        }
+
+        #region host API
+
+        /// <summary>Destroys every object and forgets scenes, coroutines, tweens and loaded assets; PlayerPrefs are read again.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in roots.ToArray()) DestroyObject(go);
+            roots.Clear();
+            coroutines.Clear();
+            tweens.Clear();
+            scenes.Clear();
+            pendingScene = null;
+            clock = 0;
+            frameCount = 0;
+            Resources.Clear();
+            PlayerPrefs.Load();
+            Unity.Notifications.iOS.iOSNotificationCenter.Clear();
+        }
+
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
+
+        /// <summary>Destroys the objects of the old scene (except DontDestroyOnLoad ones) and builds the named scene.</summary>
+        public static void LoadScene(string name)
+        {
+            if (!scenes.TryGetValue(name, out Action build))
+            {
+                Debug.LogError($"Scene '{name}' is not registered");
+                return;
+            }
+            foreach (GameObject go in roots.ToArray())
+            {
+                if (!go.keep) DestroyObject(go);
+            }
+            build();
+        }
+
+        /// <summary>One frame: a queued scene load, Start, Update, coroutines, tweens, end-of-frame coroutines; the clock moves 1/30 s.</summary>
+        public static void Frame()
+        {
+            if (pendingScene != null)
+            {
+                string name = pendingScene;
+                pendingScene = null;
+                LoadScene(name);
+                pendingLoad.isDone = true;
+            }
+            clock += DeltaTime;
+            frameCount++;
+            for (int pass = 0; pass < 10; pass++)
+            {
+                List<MonoBehaviour> todo = Behaviours().Where(b => !b.started).ToList();
+                if (todo.Count == 0) break;
+                foreach (MonoBehaviour b in todo)
+                {
+                    if (!b.started && b.IsAlive && b.isActiveAndEnabled)
+                    {
+                        b.started = true;
+                        Call(b, "Start");
+                    }
+                }
+            }
+            foreach (MonoBehaviour b in Behaviours())
+            {
+                if (b.started && b.IsAlive && b.isActiveAndEnabled) Call(b, "Update");
+            }
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (!co.endOfFrame && Ready(co)) Step(co);
+            }
+            foreach (DG.Tweening.Tween t in tweens.ToArray())
+            {
+                if (!t.Step(DeltaTime)) tweens.Remove(t);
+            }
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (co.endOfFrame && Ready(co))
+                {
+                    co.endOfFrame = false;
+                    Step(co);
+                }
+            }
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        public static void RunFor(float seconds)
+        {
+            for (int n = (int)Math.Ceiling(seconds / DeltaTime - 1e-3); n > 0; n--) Frame();
+        }
+
+        public static void SendFocus(bool focus) => Broadcast("OnApplicationFocus", focus);
+
+        public static void SendPause(bool pause) => Broadcast("OnApplicationPause", pause);
+
+        /// <summary>OnApplicationQuit to every active script, then PlayerPrefs are saved.</summary>
+        public static void SendQuit()
+        {
+            Broadcast("OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+
+        /// <summary>Clicks the active, interactable button whose path ends with the suffix (the last one drawn when several match).</summary>
+        public static bool Click(string pathSuffix)
+        {
+            Button hit = null;
+            foreach (GameObject go in AllObjects(false))
+            {
+                Button b = go.GetComponent<Button>();
+                string path = PathOf(go);
+                if (b != null && Clickable(b) && (path == pathSuffix || path.EndsWith("/" + pathSuffix))) hit = b;
+            }
+            if (hit == null) return false;
+            try
+            {
+                hit.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e is TargetInvocationException t ? t.InnerException : e);
+            }
+            return true;
+        }
+
+        /// <summary>"path: text" for every active text that is not empty, "path: [button]" for every active button ("[button, off]" when it takes no click).</summary>
+        public static List<string> Describe()
+        {
+            var lines = new List<string>();
+            foreach (GameObject go in AllObjects(false))
+            {
+                string path = PathOf(go);
+                foreach (Component c in go.components)
+                {
+                    if (c is Text t && t.enabled && t.text.Length > 0) lines.Add($"{path}: {t.text}");
+                    else if (c is TMPro.TMP_Text tmp && tmp.enabled && tmp.text.Length > 0) lines.Add($"{path}: {tmp.text}");
+                    else if (c is Button b && b.enabled) lines.Add($"{path}: [button{(Clickable(b) ? "" : ", off")}]");
+                }
+            }
+            return lines;
+        }
+
+        #endregion
+
+        #region engine side
+
+        internal static string PathOf(GameObject go) =>
+            go.transform.parentT == null ? go.name : PathOf(go.transform.parentT.gameObject) + "/" + go.name;
+
+        static bool Clickable(Button b)
+        {
+            if (!b.enabled || !b.interactable || !b.gameObject.activeInHierarchy) return false;
+            for (Transform t = b.transform; t != null; t = t.parentT)
+            {
+                CanvasGroup g = t.gameObject.GetComponent<CanvasGroup>();
+                if (g != null && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
+            }
+            return true;
+        }
+
+        /// <summary>Every object of the scene, depth first (only active ones unless asked).</summary>
+        internal static List<GameObject> AllObjects(bool includeInactive)
+        {
+            var list = new List<GameObject>();
+            foreach (GameObject root in roots.ToArray()) Walk(root, includeInactive, list);
+            return list;
+        }
+
+        static void Walk(GameObject go, bool includeInactive, List<GameObject> list)
+        {
+            if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) return;
+            list.Add(go);
+            foreach (Transform child in go.transform.children.ToArray()) Walk(child.gameObject, includeInactive, list);
+        }
+
+        static List<MonoBehaviour> Behaviours()
+        {
+            var list = new List<MonoBehaviour>();
+            foreach (GameObject go in AllObjects(false))
+            {
+                foreach (Component c in go.components)
+                {
+                    if (c is MonoBehaviour mb && mb.enabled) list.Add(mb);
+                }
+            }
+            return list;
+        }
+
+        static void Broadcast(string message, params object[] args)
+        {
+            foreach (MonoBehaviour b in Behaviours())
+            {
+                if (b.IsAlive) Call(b, message, args);
+            }
+        }
+
+        /// <summary>Calls a life-cycle method (private ones too) if the script has it; an exception is logged as Unity does.</summary>
+        internal static void Call(MonoBehaviour mb, string name, params object[] args)
+        {
+            MethodInfo m = Method(mb.GetType(), name, args.Length);
+            if (m == null) return;
+            try
+            {
+                if (m.Invoke(mb, args) is IEnumerator routine && mb.IsAlive) StartRoutine(mb, routine);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+        }
+
+        static MethodInfo Method(Type type, string name, int argc)
+        {
+            if (methods.TryGetValue((type, name, argc), out MethodInfo found)) return found;
+            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argc && !m.IsGenericMethodDefinition);
+            }
+            return methods[(type, name, argc)] = found;
+        }
+
+        /// <summary>Awake (once) and OnEnable for everything active in the tree.</summary>
+        internal static void Activate(GameObject go)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.IsAlive) Wake(mb);
+            }
+            foreach (Transform child in go.transform.children.ToArray()) Activate(child.gameObject);
+        }
+
+        internal static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.go.activeInHierarchy) return;
+            if (!mb.awoken)
+            {
+                mb.awoken = true;
+                Call(mb, "Awake");
+            }
+            if (mb.enabled && !mb.onEnabled && mb.IsAlive && mb.go.activeInHierarchy)
+            {
+                mb.onEnabled = true;
+                Call(mb, "OnEnable");
+            }
+        }
+
+        /// <summary>OnDisable for everything enabled in the tree; their coroutines stop.</summary>
+        internal static void Deactivate(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb)
+                {
+                    StopRoutines(mb, null);
+                    Disable(mb);
+                }
+            }
+            foreach (Transform child in go.transform.children.ToArray()) Deactivate(child.gameObject);
+        }
+
+        internal static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.onEnabled) return;
+            mb.onEnabled = false;
+            Call(mb, "OnDisable");
+        }
+
+        internal static void DestroyObject(Object obj)
+        {
+            if ((object)obj == null || obj.destroyed) return;
+            switch (obj)
+            {
+                case GameObject go:
+                    DestroyTree(go);
+                    if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
+                    else roots.Remove(go);
+                    break;
+                case Transform _:
+                    Debug.LogError("Destroying the Transform component is not permitted");
+                    break;
+                case Component c:
+                    DestroyComponent(c);
+                    c.go.components.Remove(c);
+                    break;
+                default:
+                    obj.destroyed = true;
+                    break;
+            }
+        }
+
+        static void DestroyTree(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
+            go.destroyed = true;
+        }
+
+        static void DestroyComponent(Component c)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                StopRoutines(mb, null);
+                Disable(mb);
+                if (mb.awoken) Call(mb, "OnDestroy");
+            }
+            c.destroyed = true;
+        }
+
+        #endregion
+
+        #region coroutines and scenes
+
+        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
+        {
+            if (routine == null) return null;
+            if (!mb.IsAlive || !mb.gameObject.activeInHierarchy)
+            {
+                Debug.LogError($"Coroutine couldn't be started because the game object '{mb.name}' is inactive!");
+                return null;
+            }
+            var co = new Coroutine { owner = mb, routine = routine };
+            co.stack.Push(routine);
+            coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+
+        internal static void StopRoutines(MonoBehaviour mb, IEnumerator routine)
+        {
+            foreach (Coroutine co in coroutines)
+            {
+                if (ReferenceEquals(co.owner, mb) && (routine == null || co.routine == routine)) co.done = true;
+            }
+        }
+
+        static bool Ready(Coroutine co)
+        {
+            if (co.done) return false;
+            if (!co.owner.IsAlive || !co.owner.gameObject.activeInHierarchy)
+            {
+                co.done = true;
+                return false;
+            }
+            if (co.waitFor is Coroutine c && !c.done) return false;
+            if (co.waitFor is AsyncOperation op && !op.isDone) return false;
+            return frameCount >= co.resumeFrame && clock >= co.resumeAt - 1e-4;
+        }
+
+        /// <summary>Runs a coroutine to its next yield; a yielded enumerator runs inside it.</summary>
+        static void Step(Coroutine co)
+        {
+            while (!co.done)
+            {
+                if (co.stack.Count == 0)
+                {
+                    co.done = true;
+                    return;
+                }
+                IEnumerator e = co.stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = e.MoveNext();
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogException(ex);
+                    co.done = true;
+                    return;
+                }
+                if (co.done) return;
+                if (!moved)
+                {
+                    co.stack.Pop();
+                    continue;
+                }
+                object y = e.Current;
+                if (y is IEnumerator inner)
+                {
+                    co.stack.Push(inner);
+                    continue;
+                }
+                co.waitFor = y;
+                co.resumeFrame = y is WaitForEndOfFrame ? frameCount : frameCount + 1;
+                co.resumeAt = y is WaitForSeconds w ? clock + w.seconds : 0;
+                co.endOfFrame = y is WaitForEndOfFrame;
+                return;
+            }
+        }
+
+        internal static AsyncOperation QueueScene(string name)
+        {
+            pendingScene = name;
+            return pendingLoad = new AsyncOperation();
+        }
+
+        #endregion
+    }
+}

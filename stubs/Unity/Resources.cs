@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine: Resources (files under <app folder>/Resources) and the asset types TextAsset, Sprite, Font.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+
+    public sealed class Sprite : Object { }
+
+    public sealed class Font : Object { }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        internal static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        internal static void Clear() => cache.Clear();
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string dir = Path.GetDirectoryName(path.Replace('\\', '/')) ?? "";
+            string name = Path.GetFileName(path);
+            return Files(dir).Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
+                .OrderBy(Rank).Select(f => Asset(f, systemTypeInstance)).FirstOrDefault(a => a != null);
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            return Files(path).OrderBy(f => f, StringComparer.Ordinal).Select(f => Asset(f, typeof(T)) as T).Where(a => a != null)
+                .GroupBy(a => a.name).Select(g => g.First()).ToArray();
+        }
+
+        /// <summary>The files directly in a folder under Resources (the folder names matched without case).</summary>
+        static IEnumerable<string> Files(string folder)
+        {
+            string dir = Root;
+            foreach (string part in folder.Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (!Directory.Exists(dir)) return Array.Empty<string>();
+                dir = Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
+                if (dir == null) return Array.Empty<string>();
+            }
+            return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")) : Array.Empty<string>();
+        }
+
+        static int Rank(string file) => Path.GetExtension(file) switch { ".prefab" => 0, ".txt" => 1, ".json" => 1, _ => 2 };
+
+        /// <summary>The asset a file gives for the type asked (null when it gives none of that type).</summary>
+        static Object Asset(string file, Type type)
+        {
+            string ext = Path.GetExtension(file).ToLowerInvariant();
+            Type kind = ext == ".prefab" ? typeof(GameObject) : ext == ".txt" || ext == ".json" || ext == ".bytes" ? typeof(TextAsset)
+                : type == typeof(Font) ? type : typeof(Sprite);
+            bool component = typeof(Component).IsAssignableFrom(type);
+            if (!type.IsAssignableFrom(kind) && !(component && kind == typeof(GameObject))) return null;
+            string key = file + "|" + kind.Name;
+            if (!cache.TryGetValue(key, out Object asset))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                asset = kind == typeof(GameObject) ? PrefabReader.Read(file)
+                    : kind == typeof(TextAsset) ? new TextAsset { name = name, text = File.ReadAllText(file) }
+                    : (Object)Activator.CreateInstance(kind);
+                asset.name = name;
+                cache[key] = asset;
+            }
+            return component ? ((GameObject)asset).GetComponent(type) : asset;
+        }
+    }
+}
