@@ -111,7 +111,8 @@ public class PlayScreenTests
         Assert.True(Support.Click("HintBtn"));
         Support.Run(1f);
         Assert.Equal("CA_", Slots());
-        Assert.Equal("150", Support.Text("GoleCountTxt"));
+        // 200 - 50, and 20 from the guide's last step, which the hints finish.
+        Assert.Equal("170", Support.Text("GoleCountTxt"));
         Assert.DoesNotContain("Canvas/ShopUI", Support.Screen());
     }
 
@@ -147,6 +148,22 @@ public class PlayScreenTests
         Assert.True(Support.Click("RVTip/Content/Watch"));
         Support.Run(1.5f);
         Assert.Equal("225", Support.Text("GoleCountTxt"));
+    }
+
+    [Fact]
+    public void TheVideoButtonHidesForTheCooldownAndComesBack()
+    {
+        Support.Fresh();
+        Support.Param("BrivaRix_Config", "BGM_Main#Logo_Main#Bg_Start#STARTUI_PACKUI_LEVELUI#10#25#1_200_0|2_3_50|3_3_20|5_0_100|6_0_30#0_2_0|1_3_0|2_1_3#0#0#0");
+        Support.Boot();
+        Assert.True(Support.Click("LevelBtn"));
+        // The cooldown (3 s) also runs from the start; the button shows once it ends.
+        System.Threading.Thread.Sleep(2100);
+        Support.Run(0.1f);
+        Assert.True(Support.Click("RVBtn"));
+        Assert.True(Support.Click("RVTip/Content/Watch"));
+        Assert.True(Support.Click("RVTip/Content/Close"));
+        Assert.False(Support.Click("RVBtn"));
     }
 
     [Fact]
@@ -210,10 +227,27 @@ public class PlayScreenTests
         Assert.Equal("Stuck? The hint shows a letter of the word.", Support.Text("GuideLayer/Talk"));
         Assert.True(Support.Click("HintBtn"));
         Assert.Null(Support.Text("GuideLayer/Talk"));
+        // The last step pays 20 coins; with no step shown, an action finishes and pays nothing.
+        Support.Run(1f);
+        Assert.Equal("220", Support.Text("GoleCountTxt"));
         Type("O");
+        Support.Run(1f);
+        Assert.Equal("220", Support.Text("GoleCountTxt"));
         Support.Restart();
         Assert.True(Support.Click("LevelBtn"));
         Assert.Null(Support.Text("GuideLayer/Talk"));
+    }
+
+    [Fact]
+    public void TheGuideClosesWithTheLevelAndKeepsItsFinishedSteps()
+    {
+        Play();
+        Type("C");
+        Assert.True(Support.Click("MapBtn"));
+        Assert.Null(Support.Text("GuideLayer/Talk"));
+        Support.Restart();
+        Assert.True(Support.Click("LevelBtn"));
+        Assert.Equal("Tap a letter of the answer to take it back.", Support.Text("GuideLayer/Talk"));
     }
 
     [Fact]

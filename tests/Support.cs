@@ -32,7 +32,7 @@ static class Support
     {
         EngineHost.Reset();
         foreach (Type type in new[] { typeof(Singleton<LevelShowController>), typeof(Singleton<GuideController>), typeof(Singleton<GameViewController>),
-            typeof(BrivaRix.CallaVik.WordBound.Singleton<BrivaRix.CallaVik.WordBound.PlayControllerSDK>), typeof(DataStorage), typeof(IAPService), typeof(LocalNotifyServices) })
+            typeof(BrivaRix.CallaVik.WordBound.Singleton<BrivaRix.CallaVik.WordBound.PlayControllerSDK>), typeof(DataStorage), typeof(IAPService), typeof(LocalNotifyServices), typeof(Unity.Notifications.iOS.iOSNotificationCenter) })
         {
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {

@@ -22,34 +22,24 @@ public class DailyRewardSelectUI : UIWindowBase
     [SerializeField]
     private List<Text> PackageTexts = new List<Text>();
 
-    /// <summary>
-    /// 可选的奖励包
-    /// </summary>
-    private List<Dictionary<ItemIDType, int>> packages;
-
     public override void UIInit()
     {
-        packages = GameViewController.Instance.GetDailyReward();
-        if (packages == null)
+        List<Dictionary<ItemIDType, int>> packages = GameViewController.Instance.GetDailyReward();
+        for (int i = 0; i < packages.Count; i++)
         {
-            GameViewController.Instance.Close(nameof(DailyRewardSelectUI));
-            return;
-        }
-        for (int i = 0; i < PackageBtns.Count && i < packages.Count; i++)
-        {
-            int index = i;
-            PackageTexts[i].text = string.Format(ResourceManager.TextDataPool["DailyRewardSelectUI_Gold"].Value, packages[i][ItemIDType.GOLD]);
-            PackageBtns[i].onClick.AddListener(() => OpenPackage(index));
+            Dictionary<ItemIDType, int> package = packages[i];
+            PackageTexts[i].text = string.Format(ResourceManager.TextDataPool["DailyRewardSelectUI_Gold"].Value, package[ItemIDType.GOLD]);
+            PackageBtns[i].onClick.AddListener(() => OpenPackage(package));
         }
     }
 
     /// <summary>
     /// 领取选中的奖励包
     /// </summary>
-    private void OpenPackage(int index)
+    private void OpenPackage(Dictionary<ItemIDType, int> package)
     {
         AudioManager.Instance.PlayAudio("s_click");
-        GameViewController.Instance.OpenRewardPackage(packages[index]);
+        GameViewController.Instance.OpenRewardPackage(package);
         if (TopTipsUI.Instance != null)
             TopTipsUI.Instance.RefreshGlod();
         GameViewController.Instance.Close(nameof(DailyRewardSelectUI));

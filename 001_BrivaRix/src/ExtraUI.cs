@@ -1,4 +1,3 @@
-
 /// <summary>
 /// Plain class, not a MonoBehaviour, so Unity never calls Start or Update here.
 /// </summary>

@@ -1,7 +1,6 @@
 using BrivaRix.NorteFen.View;
 using BrivaRix.UIFramework;
 using System.Collections;
-using UnityEngine;
 
 /// <summary>
 /// 脸书连接界面
@@ -14,11 +13,11 @@ public class FaceBookLoadingUI : UIWindowBase
     }
 
     /// <summary>
-    /// 连接中显示片刻，登录后关闭
+    /// 打开后的下一帧登录，登录后关闭
     /// </summary>
     IEnumerator Connect()
     {
-        yield return new WaitForSeconds(0.5f);
+        yield return null;
         GameViewController.Instance.FBLogin((isSuccess) => {
             GameViewController.Instance.Close(nameof(FaceBookLoadingUI));
         });

@@ -8,8 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class FlyCoinController : MonoSingleton<FlyCoinController>
 {
-    public const float FLY_TIME = 0.5f;
-    public const float FLY_INTERVAL = 0.1f;
+    private const float FLY_TIME = 0.5f;
+    private const float FLY_INTERVAL = 0.1f;
 
     /// <summary>
     /// The coins are placed under the target's parent so they draw on its canvas; each leaves a
@@ -17,21 +17,12 @@ public class FlyCoinController : MonoSingleton<FlyCoinController>
     /// </summary>
     public void FlyCoin(Transform from, Transform to, int count, Action onArrived)
     {
-        if (from == null || to == null || count <= 0)
-        {
-            if (onArrived != null)
-            {
-                onArrived();
-            }
-            return;
-        }
         int arrived = 0;
         for (int i = 0; i < count; i++)
         {
             GameObject coin = new GameObject("FlyCoin_" + i);
-            coin.AddComponent<RectTransform>();
             coin.AddComponent<Image>();
-            coin.transform.SetParent(to.parent != null ? to.parent : to, false);
+            coin.transform.SetParent(to.parent, false);
             coin.transform.position = from.position;
             coin.transform.DOMove(to.position, FLY_TIME + i * FLY_INTERVAL).OnComplete(() =>
             {

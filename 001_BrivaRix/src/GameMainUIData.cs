@@ -1,4 +1,3 @@
-
 //游戏界面数据
 public class GameMainUIData:IUIData
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BrivaRix.Common.Enum;
 using BrivaRix.UIFramework;
 using ConfigDataNameSpace;
 using UnityEngine;
@@ -56,8 +57,8 @@ public class GuideController
     }
 
     /// <summary>
-    /// Finishes the step shown and moves on to the level's next step, or closes the layer after
-    /// the last; with no step shown it does nothing.
+    /// Finishes the step shown and pays its SendMoneyCount, then moves on to the level's next step,
+    /// or closes the layer after the last; with no step shown it does nothing.
     /// </summary>
     public void FinishStepGuide()
     {
@@ -66,6 +67,11 @@ public class GuideController
             return;
         }
         saveData.FinishedIds.Add(CurGuide.ID);
+        if (CurGuide.SendMoneyCount > 0)
+        {
+            MonoSingleton<PlaySaveMgr>.Instance.PlayController.GameController.AddItem(ItemIDType.Test_Coin, CurGuide.SendMoneyCount, GTAGoldGetType.GTA_Free);
+            PlayViewController.Instance.FlyCoins(CurGuide.SendMoneyCount);
+        }
         int levelId = CurGuide.TargetLevelId;
         CurGuide = null;
         MonoSingleton<HiUIManager>.Instance.Close(PlayViewManager.GetGuideUIWindowData());

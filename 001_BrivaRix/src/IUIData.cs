@@ -1,4 +1,3 @@
-
 /// <summary>
 /// 界面数据
 /// </summary>

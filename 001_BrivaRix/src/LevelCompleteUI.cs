@@ -15,7 +15,6 @@ public class LevelCompleteUI : UIWindowBase
 
     public override void UIInit(IUIData data)
     {
-        base.UIInit(data);
         SettleData settleData = MonoSingleton<PlaySaveMgr>.Instance.PlayController.GetSettleData();
         wordText.text = settleData.Word;
         timeText.text = string.Format("{0:00}:{1:00}", (int)settleData.PlayTime / 60, (int)settleData.PlayTime % 60);

@@ -27,12 +27,9 @@ public class PackUI : UIWindowBase
     [SerializeField]
     private GameObject ItemPrefab;
 
-    private TopTipsUI topTipsUI;
-
     public override void UIInit()
     {
-        topTipsUI = GameViewController.Instance.ShowTopTipsUI(topObj);
-        topTipsUI.InitUI(TopTipsUI.TopTipUIType.PackUI);
+        GameViewController.Instance.ShowTopTipsUI(topObj).InitUI(TopTipsUI.TopTipUIType.PackUI);
         int maxLevelId = GameViewController.Instance.GetMaxLevelId();
         foreach (ChapterBaseInfo chapter in LevelShowController.Instance.ChapterLibrary.Values)
         {
@@ -51,10 +48,5 @@ public class PackUI : UIWindowBase
                 GameViewController.Instance.PlayGame(Math.Min(maxLevelId, lastLevelId));
             });
         }
-    }
-
-    public override void UIReActive()
-    {
-        topTipsUI.InitUI(TopTipsUI.TopTipUIType.PackUI);
     }
 }

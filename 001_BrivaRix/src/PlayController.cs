@@ -44,6 +44,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 	/// 游戏总控制器
 	/// </summary>
 	private IGameController gameController;
+	public IGameController GameController { get { return gameController; } }
 	#endregion
 	public float startTime;
 	public float endTime;

@@ -1,7 +1,5 @@
-using UnityEngine;
-
 /// <summary>
-/// Holds the play controller and saves its progress when the app is paused or quit.
+/// Holds the play controller of the running game.
 /// </summary>
 public class PlaySaveMgr : MonoSingleton<PlaySaveMgr>
 {
@@ -10,21 +8,5 @@ public class PlaySaveMgr : MonoSingleton<PlaySaveMgr>
     public void SetPlayController(PlayController playController)
     {
         PlayController = playController;
-    }
-
-    private void OnApplicationPause(bool pause)
-    {
-        if (pause && PlayController != null)
-        {
-            PlayController.Save();
-        }
-    }
-
-    private void OnApplicationQuit()
-    {
-        if (PlayController != null)
-        {
-            PlayController.Save();
-        }
     }
 }

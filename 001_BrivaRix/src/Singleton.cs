@@ -1,4 +1,3 @@
-
 /// <summary>
 /// 普通单例
 /// </summary>

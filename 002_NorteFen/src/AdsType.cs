@@ -1,4 +1,3 @@
-
 /// <summary>
 /// Insert names interstitial ads; the values mark which ad format a call concerns.
 /// </summary>

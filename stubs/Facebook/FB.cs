@@ -8,24 +8,14 @@ namespace Facebook.Unity
     {
         private const string LoginKey = "FB_LoggedIn";
 
-        public static bool IsInitialized { get; private set; }
-
         public static bool IsLoggedIn { get { return PlayerPrefs.GetInt(LoginKey, 0) > 0; } }
-
-        public static void Init(Action onInitComplete = null)
-        {
-            IsInitialized = true;
-            onInitComplete?.Invoke();
-        }
 
         public static void LogIn(Action<bool> onDone)
         {
-            if (!IsInitialized)
-                Init();
             PlayerPrefs.SetInt(LoginKey, 1);
             PlayerPrefs.Save();
             Console.WriteLine("[FB] signed in as local user");
-            onDone?.Invoke(true);
+            onDone(true);
         }
     }
 }

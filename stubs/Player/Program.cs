@@ -1,7 +1,6 @@
 // The player: does Unity's part for the game (builds the scenes, runs frames, turns typed commands into taps and life-cycle calls).
 using System;
 using System.Globalization;
-using System.IO;
 using HiStudioGames.App;
 using UnityEngine;
 
@@ -12,9 +11,7 @@ public static class Program
 
     static int Main()
     {
-        string data = Environment.GetEnvironmentVariable("BRIVARIX_DATA");
-        if (string.IsNullOrEmpty(data)) data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".brivarix");
-        Console.WriteLine("Saved data: " + data);
+        Console.WriteLine("Saved data: " + EngineHost.DataFolder);
         EngineHost.Reset();
         Start();
         EngineHost.RunFor(Settle);

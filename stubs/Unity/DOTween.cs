@@ -18,29 +18,20 @@ namespace DG.Tweening
         /// <summary>One frame: false once the tween is over.</summary>
         internal bool Step(float dt)
         {
-            if (killed || completed) return false;
-            if (target == null)
-            {
-                killed = true;
-                return false;
-            }
+            if (target == null) killed = true;
+            if (killed) return false;
             if (!started)
             {
                 started = true;
-                begin?.Invoke();
+                begin();
             }
             elapsed += dt;
-            float t = duration <= 0 ? 1 : Math.Min(1, elapsed / duration);
+            float t = Math.Min(1, elapsed / duration);
             apply(1 - (1 - t) * (1 - t));
             if (t < 1) return true;
-            Complete();
-            return false;
-        }
-
-        internal void Complete()
-        {
             completed = true;
             onComplete?.Invoke();
+            return false;
         }
     }
 
@@ -59,13 +50,13 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             Tweener.Move(target, duration, () => target.position, v => target.position = v, endValue);
     }
 
     public static class DOTweenModuleUI
     {
-        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration) =>
             Tweener.Move(target, duration, () => target.anchoredPosition3D, v => target.anchoredPosition3D = v, endValue);
     }
 
@@ -73,17 +64,7 @@ namespace DG.Tweening
     {
         public static bool IsPlaying(this Tween t) => !t.killed && !t.completed;
 
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (t.killed || t.completed) return;
-            if (complete)
-            {
-                if (!t.started) t.begin?.Invoke();
-                t.apply(1);
-                t.Complete();
-            }
-            t.killed = true;
-        }
+        public static void Kill(this Tween t) => t.killed = true;
     }
 
     public static class TweenSettingsExtensions

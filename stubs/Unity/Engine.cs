@@ -10,14 +10,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => EngineHost.DeltaTime;
-        public static float time => (float)EngineHost.clock;
         public static float realtimeSinceStartup => (float)EngineHost.clock;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
     }
@@ -56,40 +54,26 @@ namespace UnityEngine
     {
         [SerializeField]
         float m_Alpha = 1;
-        [SerializeField]
-        bool m_Interactable = true, m_BlocksRaycasts = true;
 
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    /// <summary>A running coroutine: its stack of enumerators and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running coroutine and when it goes on.</summary>
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal bool done, endOfFrame;
         internal double resumeAt;
         internal int resumeFrame;
-        internal object waitFor;
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
     }
 }

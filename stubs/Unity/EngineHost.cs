@@ -20,10 +20,9 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingScene;
-        static AsyncOperation pendingLoad;
 
         /// <summary>BRIVARIX_DATA, else ~/.brivarix: where PlayerPrefs.json lives.</summary>
-        internal static string DataFolder
+        public static string DataFolder
         {
             get
             {
@@ -38,7 +37,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in roots.ToArray()) DestroyObject(go);
-            roots.Clear();
             coroutines.Clear();
             tweens.Clear();
             scenes.Clear();
@@ -47,7 +45,6 @@ namespace UnityEngine
             frameCount = 0;
             Resources.Clear();
             PlayerPrefs.Load();
-            Unity.Notifications.iOS.iOSNotificationCenter.Clear();
         }
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
@@ -55,16 +52,11 @@ namespace UnityEngine
         /// <summary>Destroys the objects of the old scene (except DontDestroyOnLoad ones) and builds the named scene.</summary>
         public static void LoadScene(string name)
         {
-            if (!scenes.TryGetValue(name, out Action build))
-            {
-                Debug.LogError($"Scene '{name}' is not registered");
-                return;
-            }
             foreach (GameObject go in roots.ToArray())
             {
                 if (!go.keep) DestroyObject(go);
             }
-            build();
+            scenes[name]();
         }
 
         /// <summary>One frame: a queued scene load, Start, Update, coroutines, tweens, end-of-frame coroutines; the clock moves 1/30 s.</summary>
@@ -75,7 +67,6 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 LoadScene(name);
-                pendingLoad.isDone = true;
             }
             clock += DeltaTime;
             frameCount++;
@@ -85,7 +76,7 @@ namespace UnityEngine
                 if (todo.Count == 0) break;
                 foreach (MonoBehaviour b in todo)
                 {
-                    if (!b.started && b.IsAlive && b.isActiveAndEnabled)
+                    if (!b.started && b.isActiveAndEnabled)
                     {
                         b.started = true;
                         Call(b, "Start");
@@ -94,7 +85,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Behaviours())
             {
-                if (b.started && b.IsAlive && b.isActiveAndEnabled) Call(b, "Update");
+                if (b.started && b.isActiveAndEnabled) Call(b, "Update");
             }
             foreach (Coroutine co in coroutines.ToArray())
             {
@@ -106,11 +97,7 @@ namespace UnityEngine
             }
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.endOfFrame && Ready(co))
-                {
-                    co.endOfFrame = false;
-                    Step(co);
-                }
+                if (co.endOfFrame && Ready(co)) Step(co);
             }
             coroutines.RemoveAll(c => c.done);
         }
@@ -135,7 +122,7 @@ namespace UnityEngine
         public static bool Click(string pathSuffix)
         {
             Button hit = null;
-            foreach (GameObject go in AllObjects(false))
+            foreach (GameObject go in AllObjects())
             {
                 Button b = go.GetComponent<Button>();
                 string path = PathOf(go);
@@ -157,13 +144,13 @@ namespace UnityEngine
         public static List<string> Describe()
         {
             var lines = new List<string>();
-            foreach (GameObject go in AllObjects(false))
+            foreach (GameObject go in AllObjects())
             {
                 string path = PathOf(go);
                 foreach (Component c in go.components)
                 {
                     if (c is Text t && t.enabled && t.text.Length > 0) lines.Add($"{path}: {t.text}");
-                    else if (c is TMPro.TMP_Text tmp && tmp.enabled && tmp.text.Length > 0) lines.Add($"{path}: {tmp.text}");
+                    else if (c is TMPro.TextMeshProUGUI tmp && tmp.enabled && tmp.text.Length > 0) lines.Add($"{path}: {tmp.text}");
                     else if (c is Button b && b.enabled) lines.Add($"{path}: [button{(Clickable(b) ? "" : ", off")}]");
                 }
             }
@@ -177,36 +164,27 @@ namespace UnityEngine
         internal static string PathOf(GameObject go) =>
             go.transform.parentT == null ? go.name : PathOf(go.transform.parentT.gameObject) + "/" + go.name;
 
-        static bool Clickable(Button b)
-        {
-            if (!b.enabled || !b.interactable || !b.gameObject.activeInHierarchy) return false;
-            for (Transform t = b.transform; t != null; t = t.parentT)
-            {
-                CanvasGroup g = t.gameObject.GetComponent<CanvasGroup>();
-                if (g != null && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
-            }
-            return true;
-        }
+        static bool Clickable(Button b) => b.enabled && b.interactable && b.gameObject.activeInHierarchy;
 
-        /// <summary>Every object of the scene, depth first (only active ones unless asked).</summary>
-        internal static List<GameObject> AllObjects(bool includeInactive)
+        /// <summary>Every active object of the scene, depth first.</summary>
+        internal static List<GameObject> AllObjects()
         {
             var list = new List<GameObject>();
-            foreach (GameObject root in roots.ToArray()) Walk(root, includeInactive, list);
+            foreach (GameObject root in roots.ToArray()) Walk(root, list);
             return list;
         }
 
-        static void Walk(GameObject go, bool includeInactive, List<GameObject> list)
+        static void Walk(GameObject go, List<GameObject> list)
         {
-            if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) return;
+            if (!go.activeInHierarchy) return;
             list.Add(go);
-            foreach (Transform child in go.transform.children.ToArray()) Walk(child.gameObject, includeInactive, list);
+            foreach (Transform child in go.transform.children.ToArray()) Walk(child.gameObject, list);
         }
 
         static List<MonoBehaviour> Behaviours()
         {
             var list = new List<MonoBehaviour>();
-            foreach (GameObject go in AllObjects(false))
+            foreach (GameObject go in AllObjects())
             {
                 foreach (Component c in go.components)
                 {
@@ -220,18 +198,16 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Behaviours())
             {
-                if (b.IsAlive) Call(b, message, args);
+                if (!b.destroyed) Call(b, message, args);
             }
         }
 
         /// <summary>Calls a life-cycle method (private ones too) if the script has it; an exception is logged as Unity does.</summary>
         internal static void Call(MonoBehaviour mb, string name, params object[] args)
         {
-            MethodInfo m = Method(mb.GetType(), name, args.Length);
-            if (m == null) return;
             try
             {
-                if (m.Invoke(mb, args) is IEnumerator routine && mb.IsAlive) StartRoutine(mb, routine);
+                Method(mb.GetType(), name, args.Length)?.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
@@ -256,7 +232,7 @@ namespace UnityEngine
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.IsAlive) Wake(mb);
+                if (c is MonoBehaviour mb) Wake(mb);
             }
             foreach (Transform child in go.transform.children.ToArray()) Activate(child.gameObject);
         }
@@ -269,7 +245,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
             }
-            if (mb.enabled && !mb.onEnabled && mb.IsAlive && mb.go.activeInHierarchy)
+            if (mb.enabled && !mb.onEnabled && mb.go.activeInHierarchy)
             {
                 mb.onEnabled = true;
                 Call(mb, "OnEnable");
@@ -283,7 +259,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopRoutines(mb, null);
+                    StopRoutines(mb);
                     Disable(mb);
                 }
             }
@@ -297,45 +273,28 @@ namespace UnityEngine
             Call(mb, "OnDisable");
         }
 
-        internal static void DestroyObject(Object obj)
+        internal static void DestroyObject(GameObject go)
         {
-            if ((object)obj == null || obj.destroyed) return;
-            switch (obj)
-            {
-                case GameObject go:
-                    DestroyTree(go);
-                    if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
-                    else roots.Remove(go);
-                    break;
-                case Transform _:
-                    Debug.LogError("Destroying the Transform component is not permitted");
-                    break;
-                case Component c:
-                    DestroyComponent(c);
-                    c.go.components.Remove(c);
-                    break;
-                default:
-                    obj.destroyed = true;
-                    break;
-            }
+            if ((object)go == null || go.destroyed) return;
+            DestroyTree(go);
+            if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
+            else roots.Remove(go);
         }
 
         static void DestroyTree(GameObject go)
         {
-            foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb)
+                {
+                    StopRoutines(mb);
+                    Disable(mb);
+                    if (mb.awoken) Call(mb, "OnDestroy");
+                }
+                c.destroyed = true;
+            }
             foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
             go.destroyed = true;
-        }
-
-        static void DestroyComponent(Component c)
-        {
-            if (c is MonoBehaviour mb)
-            {
-                StopRoutines(mb, null);
-                Disable(mb);
-                if (mb.awoken) Call(mb, "OnDestroy");
-            }
-            c.destroyed = true;
         }
 
         #endregion
@@ -344,87 +303,51 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
         {
-            if (routine == null) return null;
-            if (!mb.IsAlive || !mb.gameObject.activeInHierarchy)
+            if (!mb.gameObject.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{mb.name}' is inactive!");
                 return null;
             }
             var co = new Coroutine { owner = mb, routine = routine };
-            co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour mb, IEnumerator routine)
+        internal static void StopRoutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in coroutines)
             {
-                if (ReferenceEquals(co.owner, mb) && (routine == null || co.routine == routine)) co.done = true;
+                if (ReferenceEquals(co.owner, mb)) co.done = true;
             }
         }
 
-        static bool Ready(Coroutine co)
-        {
-            if (co.done) return false;
-            if (!co.owner.IsAlive || !co.owner.gameObject.activeInHierarchy)
-            {
-                co.done = true;
-                return false;
-            }
-            if (co.waitFor is Coroutine c && !c.done) return false;
-            if (co.waitFor is AsyncOperation op && !op.isDone) return false;
-            return frameCount >= co.resumeFrame && clock >= co.resumeAt - 1e-4;
-        }
+        static bool Ready(Coroutine co) => !co.done && frameCount >= co.resumeFrame && clock >= co.resumeAt - 1e-4;
 
-        /// <summary>Runs a coroutine to its next yield; a yielded enumerator runs inside it.</summary>
+        /// <summary>Runs a coroutine to its next yield (an exception is logged and ends it).</summary>
         static void Step(Coroutine co)
         {
-            while (!co.done)
+            bool moved = false;
+            try
             {
-                if (co.stack.Count == 0)
-                {
-                    co.done = true;
-                    return;
-                }
-                IEnumerator e = co.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = e.MoveNext();
-                }
-                catch (Exception ex)
-                {
-                    Debug.LogException(ex);
-                    co.done = true;
-                    return;
-                }
-                if (co.done) return;
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    continue;
-                }
-                object y = e.Current;
-                if (y is IEnumerator inner)
-                {
-                    co.stack.Push(inner);
-                    continue;
-                }
-                co.waitFor = y;
-                co.resumeFrame = y is WaitForEndOfFrame ? frameCount : frameCount + 1;
-                co.resumeAt = y is WaitForSeconds w ? clock + w.seconds : 0;
-                co.endOfFrame = y is WaitForEndOfFrame;
+                moved = co.routine.MoveNext();
+            }
+            catch (Exception ex)
+            {
+                Debug.LogException(ex);
+            }
+            if (!moved)
+            {
+                co.done = true;
                 return;
             }
+            object y = co.routine.Current;
+            co.endOfFrame = y is WaitForEndOfFrame;
+            co.resumeFrame = co.endOfFrame ? frameCount : frameCount + 1;
+            co.resumeAt = y is WaitForSeconds w ? clock + w.seconds : 0;
         }
 
-        internal static AsyncOperation QueueScene(string name)
-        {
-            pendingScene = name;
-            return pendingLoad = new AsyncOperation();
-        }
+        internal static void QueueScene(string name) => pendingScene = name;
 
         #endregion
     }

@@ -7,27 +7,22 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    public abstract class UnityEventBase
+    public class UnityEvent
     {
         /// <summary>Listeners set in a prefab: a method of a component; copied (and pointed at the copy) by Instantiate.</summary>
         internal readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
+        readonly List<UnityAction> listeners = new List<UnityAction>();
 
         internal void AddPersistent(Object target, MethodInfo method) => persistent.Add((target, method));
 
-        internal UnityEventBase Copy(Func<Object, Object> map)
+        internal UnityEvent Copy(Func<Object, Object> map)
         {
-            var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+            var copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
             foreach (var (target, method) in persistent) copy.persistent.Add((map(target), method));
             return copy;
         }
-    }
-
-    public class UnityEvent : UnityEventBase
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()

@@ -10,8 +10,6 @@ namespace UnityEngine
         /// <summary>asset: a loaded prefab (never active, no life cycle); keep: survives a scene load.</summary>
         internal bool active = true, asset, keep;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -57,9 +55,9 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default;
         }
 
@@ -97,29 +95,20 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>The active object with that name, or at that path ("a/b").</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineHost.AllObjects(false))
-            {
-                if (go.name == name || (name.Contains('/') && EngineHost.PathOf(go).EndsWith(name))) return go;
-            }
-            return null;
-        }
+        /// <summary>The first active object with that name.</summary>
+        public static GameObject Find(string name) => EngineHost.AllObjects().Find(go => go.name == name);
     }
 
     public class Component : Object
     {
         internal GameObject go;
 
-        internal override bool IsAlive => !destroyed && (object)go != null && !go.destroyed;
         public override string name { get => go.name; set => go.name = value; }
         public GameObject gameObject => go;
         public Transform transform => go.transform;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -128,20 +117,7 @@ namespace UnityEngine
         [SerializeField]
         bool m_Enabled = true;
 
-        public bool enabled
-        {
-            get => m_Enabled;
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (this is MonoBehaviour mb && go.activeInHierarchy)
-                {
-                    if (value) EngineHost.Wake(mb);
-                    else EngineHost.Disable(mb);
-                }
-            }
-        }
+        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 
         public bool isActiveAndEnabled => m_Enabled && go.activeInHierarchy;
     }
@@ -157,7 +133,5 @@ namespace UnityEngine
         {
             if (routine != null) routine.done = true;
         }
-
-        public void StopCoroutine(System.Collections.IEnumerator routine) => EngineHost.StopRoutines(this, routine);
     }
 }

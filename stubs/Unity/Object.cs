@@ -16,9 +16,7 @@ namespace UnityEngine
         public virtual string name { get => objectName; set => objectName = value; }
 
         /// <summary>A destroyed object is "null" as in Unity.</summary>
-        internal virtual bool IsAlive => !destroyed;
-
-        static bool Dead(Object o) => (object)o == null || !o.IsAlive;
+        static bool Dead(Object o) => (object)o == null || o.destroyed;
 
         public static implicit operator bool(Object exists) => !Dead(exists);
         public static bool operator ==(Object a, Object b)
@@ -29,22 +27,15 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && Dead(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => $"{name} ({GetType().Name})";
 
-        public static void Destroy(Object obj) => EngineHost.DestroyObject(obj);
+        public static void Destroy(GameObject obj) => EngineHost.DestroyObject(obj);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject.keep = true;
-            }
-        }
+        /// <summary>The object's whole tree survives scene loads.</summary>
+        public static void DontDestroyOnLoad(GameObject target) => target.transform.root.gameObject.keep = true;
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in EngineHost.AllObjects(false))
+            foreach (GameObject go in EngineHost.AllObjects())
             {
                 foreach (Component c in go.components)
                 {
@@ -54,45 +45,23 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            if (original is GameObject go)
-            {
-                return (T)(Object)Clone(go, parent, out _);
-            }
-            if (original is Component c)
-            {
-                Clone(c.gameObject, parent, out var map);
-                return (T)map[c];
-            }
-            Object copy = (Object)original.MemberwiseClone();
-            copy.destroyed = false;
-            return (T)copy;
-        }
-
         /// <summary>Deep copy of a tree: objects, components and their serialized fields; references inside the tree point at the copy.</summary>
-        static GameObject Clone(GameObject src, Transform parent, out Dictionary<Object, Object> map)
+        public static GameObject Instantiate(GameObject original, Transform parent = null)
         {
-            map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
-            GameObject root = CopyTree(src, map, pairs);
-            root.name = src.name + "(Clone)";
+            GameObject root = CopyTree(original, map, pairs);
+            root.name = original.name + "(Clone)";
             foreach (var (s, d) in pairs)
             {
                 CopyFields(s, d, s.GetType(), map);
             }
-            if (parent != null)
-            {
-                root.transform.SetParent(parent, false);
-                root.asset = false;
-            }
+            if (parent != null) root.transform.SetParent(parent, false);
             else
             {
                 root.asset = false;
                 EngineHost.roots.Add(root);
-                if (root.activeInHierarchy) EngineHost.Activate(root);
+                EngineHost.Activate(root);
             }
             return root;
         }
@@ -103,12 +72,7 @@ namespace UnityEngine
             map[src] = dst;
             foreach (Component c in src.components)
             {
-                Component d = c is Transform ? dst.transform : (Component)Activator.CreateInstance(c.GetType(), true);
-                if (!(c is Transform))
-                {
-                    d.go = dst;
-                    dst.components.Add(d);
-                }
+                Component d = c is Transform ? dst.transform : dst.AddComponent(c.GetType());
                 map[c] = d;
                 pairs.Add((c, d));
             }
@@ -116,7 +80,6 @@ namespace UnityEngine
             {
                 GameObject copy = CopyTree(child.gameObject, map, pairs);
                 copy.transform.SetParent(dst.transform, false);
-                copy.asset = false;
             }
             return dst;
         }
@@ -125,13 +88,12 @@ namespace UnityEngine
             !f.IsStatic && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0
             && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 
-        /// <summary>Unity's serializable field types: plain values, engine objects and events, lists of them, [Serializable] types of the project.</summary>
+        /// <summary>Unity's serializable field types: plain values, engine objects and events, lists of them, [Serializable] value types.</summary>
         static bool Serializable(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEvent).IsAssignableFrom(t)) return true;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            return t.Assembly != typeof(object).Assembly && !t.IsAbstract && !t.IsGenericType && (t.Attributes & TypeAttributes.Serializable) != 0;
+            return t.IsValueType && t.Assembly != typeof(object).Assembly && (t.Attributes & TypeAttributes.Serializable) != 0;
         }
 
         static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map)
@@ -156,25 +118,12 @@ namespace UnityEngine
                     return null;
                 case Object o:
                     return map.TryGetValue(o, out var c) ? c : o;
-                case Events.UnityEventBase e:
+                case Events.UnityEvent e:
                     return e.Copy(o => map.TryGetValue(o, out var m) ? m : o);
-                case string _:
-                    return v;
-                case Array a:
-                    var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                    for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map), i);
-                    return arr;
-                case IList l when v.GetType().IsGenericType:
+                case IList l:
                     var list = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object x in l) list.Add(CopyValue(x, map));
                     return list;
-            }
-            Type type = v.GetType();
-            if (type.IsClass && type.GetConstructor(Type.EmptyTypes) != null)
-            {
-                object copy = Activator.CreateInstance(type);
-                CopyFields(v, copy, type, map);
-                return copy;
             }
             return v;
         }

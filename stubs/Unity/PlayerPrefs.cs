@@ -12,43 +12,29 @@ namespace UnityEngine
 
         static string FilePath => Path.Combine(EngineHost.DataFolder, "PlayerPrefs.json");
 
-        static Dictionary<string, object> Values
-        {
-            get
-            {
-                if (values == null) Load();
-                return values;
-            }
-        }
-
         internal static void Load()
         {
             values = new Dictionary<string, object>();
             if (!File.Exists(FilePath)) return;
             foreach (var p in JObject.Parse(File.ReadAllText(FilePath)).Properties())
             {
-                values[p.Name] = p.Value.Type == JTokenType.Integer ? (object)p.Value.Value<int>()
-                    : p.Value.Type == JTokenType.Float ? p.Value.Value<float>() : p.Value.Value<string>();
+                values[p.Name] = p.Value.Type == JTokenType.Integer ? p.Value.Value<int>() : p.Value.Value<string>();
             }
         }
 
         public static void Save()
         {
             Directory.CreateDirectory(EngineHost.DataFolder);
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
         }
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
+        public static bool HasKey(string key) => values.ContainsKey(key);
 
-        static T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
+        static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static void SetInt(string key, int value) => Values[key] = value;
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Values[key] = value;
+        public static void SetInt(string key, int value) => values[key] = value;
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static void SetString(string key, string value) => Values[key] = value ?? "";
+        public static void SetString(string key, string value) => values[key] = value;
     }
 }

@@ -12,11 +12,11 @@
 //   @InputWindowController.inputPrefab = prefab UIPrefabs/PlayUI/InputItem
 // @T.field = value sets a field or property of the T on the line's object (at indent 0: on the first object of the tree,
 // root first, carrying a T). The value: "prefab <path>" = a prefab from Resources (or its component of the field's type),
-// a path under the root ("Top/Input", the object or its component of the field's type), for other assets (Sprite, Font,
-// TextAsset) a Resources path, else a plain int/float/bool/string/enum name. For a List/array field each line adds one item.
+// a path under the root ("Top/Input", the object or its component of the field's type), else a plain int/float/bool/
+// string/enum name. For a List field each line adds one item.
 // Auto-fill: afterwards every serialized field (public or [SerializeField]) of a Component type that is still null gets a
 // child named after the field carrying a fresh component of that type, filled the same way (3 levels deep); a null
-// GameObject field gets a child GameObject. Lists and arrays stay empty; other values keep their initialisers.
+// GameObject field gets a child GameObject. Lists stay empty; other values keep their initialisers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,11 +55,7 @@ namespace UnityEngine
                 int colon = text.IndexOf(':');
                 var go = new GameObject((colon < 0 ? text : text.Substring(0, colon)).Trim(), true);
                 if (root == null) root = go;
-                else
-                {
-                    go.transform.SetParent(stack[Math.Clamp(depth, 1, stack.Count) - 1].transform, false);
-                    go.asset = false;
-                }
+                else go.transform.SetParent(stack[Math.Clamp(depth, 1, stack.Count) - 1].transform, false);
                 stack.RemoveRange(Math.Min(depth, stack.Count), stack.Count - Math.Min(depth, stack.Count));
                 stack.Add(go);
                 if (colon < 0) continue;
@@ -70,8 +66,7 @@ namespace UnityEngine
                     else if (go.GetComponent(type) == null) go.AddComponent(type);
                 }
             }
-            if (root == null) return new GameObject(Path.GetFileNameWithoutExtension(file), true);
-            foreach (var (obj, line) in later.OrderBy(l => l.line.StartsWith("@onClick") ? 1 : 0))
+            foreach (var (obj, line) in later)
             {
                 try
                 {
@@ -93,30 +88,26 @@ namespace UnityEngine
             string word = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
             if (word == "@text")
             {
-                var label = (object)obj.GetComponent<UI.Text>() ?? obj.GetComponent<TMPro.TMP_Text>();
-                if (label is UI.Text t) t.text = rest;
-                else if (label is TMPro.TMP_Text tmp) tmp.text = rest;
-                else throw new Exception("no Text on " + obj.name);
+                UI.Text label = obj.GetComponent<UI.Text>();
+                if (label != null) label.text = rest;
+                else obj.GetComponent<TMPro.TextMeshProUGUI>().text = rest;
                 return;
             }
             if (word == "@onClick")
             {
                 int dot = rest.LastIndexOf('.');
-                Type type = ComponentType(rest.Substring(0, dot)) ?? throw new Exception("no component type " + rest.Substring(0, dot));
+                Type type = ComponentType(rest.Substring(0, dot));
                 Component target = null;
-                for (Transform t = obj.transform; t != null && target == null; t = t.parentT) target = t.gameObject.GetComponent(type);
-                MethodInfo method = FindMethod(type, rest.Substring(dot + 1));
-                if (target == null || method == null) throw new Exception("no " + rest + " on " + obj.name + " or above");
-                UI.Button button = obj.GetComponent<UI.Button>() ?? throw new Exception("no Button on " + obj.name);
-                button.onClick.AddPersistent(target, method);
+                for (Transform t = obj.transform; target == null; t = t.parentT) target = t.gameObject.GetComponent(type);
+                MethodInfo method = type.GetMethod(rest.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                obj.GetComponent<UI.Button>().onClick.AddPersistent(target, method ?? throw new Exception("no method " + rest));
                 return;
             }
             int eq = line.IndexOf('=');
             string lhs = line.Substring(1, eq - 1).Trim(), value = line.Substring(eq + 1).Trim();
             int fdot = lhs.LastIndexOf('.');
-            Type ctype = ComponentType(lhs.Substring(0, fdot)) ?? throw new Exception("no component type " + lhs.Substring(0, fdot));
-            Component comp = obj != null ? obj.GetComponent(ctype) : root.GetComponentsInChildren<Component>(true).FirstOrDefault(ctype.IsInstanceOfType);
-            if (comp == null) throw new Exception($"no {ctype.Name} on {(obj ?? root).name}");
+            Type ctype = ComponentType(lhs.Substring(0, fdot));
+            Component comp = obj != null ? obj.GetComponent(ctype) : root.GetComponentsInChildren<Component>(true).First(ctype.IsInstanceOfType);
             SetMember(comp, lhs.Substring(fdot + 1), value, root);
         }
 
@@ -131,46 +122,27 @@ namespace UnityEngine
                     return;
                 }
                 PropertyInfo p = t.GetProperty(member, All);
-                if (p != null && p.CanWrite)
+                if (p != null)
                 {
-                    p.SetValue(comp, Value(p.PropertyType, value, root, p.CanRead ? p.GetValue(comp) : null));
+                    p.SetValue(comp, Value(p.PropertyType, value, root, null));
                     return;
                 }
             }
             throw new Exception("no member " + member + " on " + comp.GetType().Name);
         }
 
-        /// <summary>The value of a field from its text; a list or array gets one more item.</summary>
+        /// <summary>The value of a field from its text; a list gets one more item.</summary>
         static object Value(Type type, string value, GameObject root, object current)
         {
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (current is IList list)
             {
-                Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var list = new List<object>();
-                if (current is IEnumerable old) list.AddRange(old.Cast<object>());
-                list.Add(Value(item, value, root, null));
-                if (type.IsArray)
-                {
-                    Array arr = Array.CreateInstance(item, list.Count);
-                    for (int i = 0; i < list.Count; i++) arr.SetValue(list[i], i);
-                    return arr;
-                }
-                var l = (IList)Activator.CreateInstance(type);
-                foreach (object o in list) l.Add(o);
-                return l;
+                list.Add(Value(type.GetGenericArguments()[0], value, root, null));
+                return list;
             }
-            if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+            if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
             {
-                return Resources.Load(value, type) ?? throw new Exception("no asset " + value);
-            }
-            if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject) || type.IsInterface)
-            {
-                GameObject go;
-                if (value.StartsWith("prefab ")) go = Resources.Load<GameObject>(value.Substring(7).Trim());
-                else go = root.transform.Find(value)?.gameObject;
-                if (go == null) throw new Exception("nothing at " + value);
-                if (type == typeof(GameObject)) return go;
-                return go.GetComponent(type) ?? throw new Exception($"no {type.Name} at {value}");
+                GameObject go = value.StartsWith("prefab ") ? Resources.Load<GameObject>(value.Substring(7).Trim()) : root.transform.Find(value).gameObject;
+                return type == typeof(GameObject) ? go : go.GetComponent(type) ?? throw new Exception($"no {type.Name} at {value}");
             }
             if (type.IsEnum) return Enum.Parse(type, value);
             if (type == typeof(string)) return value;
@@ -203,7 +175,6 @@ namespace UnityEngine
                     if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) continue;
                     var child = new GameObject(f.Name, true);
                     child.transform.SetParent(comp.transform, false);
-                    child.asset = false;
                     if (ft == typeof(GameObject))
                     {
                         f.SetValue(comp, child);
@@ -215,28 +186,15 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo FindMethod(Type type, string name)
+        /// <summary>A Component type by full or simple name, from the engine and the game.</summary>
+        static Type ComponentType(string name)
         {
-            for (Type t = type; t != null; t = t.BaseType)
+            if (componentTypes == null)
             {
-                MethodInfo m = t.GetMethods(All).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
-                if (m != null) return m;
-            }
-            return null;
-        }
-
-        /// <summary>A Component type by full or simple name, over every loaded assembly.</summary>
-        internal static Type ComponentType(string name)
-        {
-            if (componentTypes == null || !componentTypes.ContainsKey(name))
-            {
-                try { System.Reflection.Assembly.Load("BrivaRix.Game"); } catch (Exception) { }
                 componentTypes = new Dictionary<string, List<Type>>();
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly a in new[] { typeof(Component).Assembly, Assembly.Load("BrivaRix.Game") })
                 {
-                    Type[] types;
-                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
-                    foreach (Type t in types.Where(x => typeof(Component).IsAssignableFrom(x) && !x.IsGenericTypeDefinition))
+                    foreach (Type t in a.GetTypes().Where(x => typeof(Component).IsAssignableFrom(x) && !x.IsGenericTypeDefinition))
                     {
                         foreach (string key in new[] { t.FullName, t.Name }.Distinct())
                         {

@@ -19,7 +19,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        internal static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         internal static void Clear() => cache.Clear();
 
@@ -29,41 +29,29 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            string dir = Path.GetDirectoryName(path.Replace('\\', '/')) ?? "";
             string name = Path.GetFileName(path);
-            return Files(dir).Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
-                .OrderBy(Rank).Select(f => Asset(f, systemTypeInstance)).FirstOrDefault(a => a != null);
+            return Files(Path.GetDirectoryName(path)).Where(f => Path.GetFileNameWithoutExtension(f) == name)
+                .Select(f => Asset(f, systemTypeInstance)).FirstOrDefault(a => a != null);
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            return Files(path).OrderBy(f => f, StringComparer.Ordinal).Select(f => Asset(f, typeof(T)) as T).Where(a => a != null)
-                .GroupBy(a => a.name).Select(g => g.First()).ToArray();
+            return Files(path).OrderBy(f => f, StringComparer.Ordinal).Select(f => Asset(f, typeof(T)) as T).Where(a => a != null).ToArray();
         }
 
-        /// <summary>The files directly in a folder under Resources (the folder names matched without case).</summary>
+        /// <summary>The files directly in a folder under Resources.</summary>
         static IEnumerable<string> Files(string folder)
         {
-            string dir = Root;
-            foreach (string part in folder.Split('/', StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (!Directory.Exists(dir)) return Array.Empty<string>();
-                dir = Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
-                if (dir == null) return Array.Empty<string>();
-            }
-            return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")) : Array.Empty<string>();
+            string dir = Path.Combine(Root, folder);
+            return Directory.Exists(dir) ? Directory.GetFiles(dir) : Array.Empty<string>();
         }
-
-        static int Rank(string file) => Path.GetExtension(file) switch { ".prefab" => 0, ".txt" => 1, ".json" => 1, _ => 2 };
 
         /// <summary>The asset a file gives for the type asked (null when it gives none of that type).</summary>
         static Object Asset(string file, Type type)
         {
-            string ext = Path.GetExtension(file).ToLowerInvariant();
-            Type kind = ext == ".prefab" ? typeof(GameObject) : ext == ".txt" || ext == ".json" || ext == ".bytes" ? typeof(TextAsset)
-                : type == typeof(Font) ? type : typeof(Sprite);
-            bool component = typeof(Component).IsAssignableFrom(type);
-            if (!type.IsAssignableFrom(kind) && !(component && kind == typeof(GameObject))) return null;
+            string ext = Path.GetExtension(file);
+            Type kind = ext == ".prefab" ? typeof(GameObject) : ext == ".json" ? typeof(TextAsset) : type == typeof(Font) ? type : typeof(Sprite);
+            if (!type.IsAssignableFrom(kind)) return null;
             string key = file + "|" + kind.Name;
             if (!cache.TryGetValue(key, out Object asset))
             {
@@ -74,7 +62,7 @@ namespace UnityEngine
                 asset.name = name;
                 cache[key] = asset;
             }
-            return component ? ((GameObject)asset).GetComponent(type) : asset;
+            return asset;
         }
     }
 }

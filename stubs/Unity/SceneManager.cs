@@ -3,6 +3,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static AsyncOperation LoadSceneAsync(string sceneName) => EngineHost.QueueScene(sceneName);
+        public static void LoadSceneAsync(string sceneName) => EngineHost.QueueScene(sceneName);
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
         [SerializeField]
         internal Vector3 m_LocalPosition;
         [SerializeField]
-        Quaternion m_LocalRotation = Quaternion.identity;
+        Quaternion m_LocalRotation;
         [SerializeField]
         Vector3 m_LocalScale = Vector3.one;
 
@@ -35,7 +35,7 @@ namespace UnityEngine
                     return;
                 }
                 Vector3 s = parentT.lossyScale, d = value - parentT.position;
-                m_LocalPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+                m_LocalPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
             }
         }
 
@@ -48,20 +48,18 @@ namespace UnityEngine
             Vector3 world = position;
             if (parentT != null) parentT.children.Remove(this);
             else EngineHost.roots.Remove(g);
-            parentT = (object)parent == null || !parent.IsAlive ? null : parent;
-            if (parentT != null) parentT.children.Add(this);
-            else if (!g.asset) EngineHost.roots.Add(g);
+            parentT = parent;
+            parentT.children.Add(this);
             if (worldPositionStays) position = world;
             bool now = g.activeInHierarchy;
             if (!was && now) EngineHost.Activate(g);
             else if (was && !now) EngineHost.Deactivate(g);
         }
 
-        public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : EngineHost.roots.IndexOf(gameObject);
+        public int GetSiblingIndex() => parentT.children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
         {
-            if (parentT == null) return;
             parentT.children.Remove(this);
             parentT.children.Insert(System.Math.Clamp(index, 0, parentT.children.Count), this);
         }

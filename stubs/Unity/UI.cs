@@ -8,12 +8,12 @@ namespace UnityEngine.UI
         [SerializeField]
         Color m_Color = Color.white;
 
-        public virtual Color color { get => m_Color; set => m_Color = value; }
+        public Color color { get => m_Color; set => m_Color = value; }
     }
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Sliced }
 
         [SerializeField]
         Sprite m_Sprite;
@@ -37,7 +37,7 @@ namespace UnityEngine.UI
         [SerializeField]
         FontStyle m_FontStyle;
 
-        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get => m_Font; set => m_Font = value; }
         public int fontSize { get => m_FontSize; set => m_FontSize = value; }
         public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }

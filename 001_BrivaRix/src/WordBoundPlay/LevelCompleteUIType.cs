@@ -1,4 +1,3 @@
-
 namespace WordBoundPlay
 {
     /// <summary>

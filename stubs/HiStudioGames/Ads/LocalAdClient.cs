@@ -23,22 +23,14 @@ namespace HiStudioGames.Ads
 
         public void ShowRewardVideo(Action<RewardVideoStatus> callback)
         {
-            if (!IsRewardVideoLoaded)
-            {
-                Console.WriteLine("[Ads] reward video not loaded");
-                callback?.Invoke(RewardVideoStatus.NOT_AVAILABLE);
-                return;
-            }
-            IsRewardVideoLoaded = false;
             Console.WriteLine("[Ads] reward video watched");
-            callback?.Invoke(RewardVideoStatus.COMPLETE);
-            LoadRewardVideo();
+            callback(RewardVideoStatus.COMPLETE);
         }
 
         public void ShowInterstitial(Action<InterstitialStatus> callback)
         {
             Console.WriteLine("[Ads] interstitial shown");
-            callback?.Invoke(InterstitialStatus.SHOWED);
+            callback(InterstitialStatus.SHOWED);
         }
 
         public void ShowBanner(BannerPosition position)

@@ -7,10 +7,9 @@ namespace HiStudioGames.Analytics
 {
     public static class AnalyticsService
     {
-        public static void LogEvent(string name, IDictionary<string, object> parameters = null)
+        public static void LogEvent(string name, IDictionary<string, object> parameters)
         {
-            string args = parameters == null ? string.Empty : string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value));
-            Console.WriteLine("[Analytics] " + name + (args.Length > 0 ? " (" + args + ")" : string.Empty));
+            Console.WriteLine("[Analytics] " + name + " (" + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)) + ")");
         }
     }
 }

@@ -34,8 +34,6 @@ namespace HiStudioGames.IAP
         public static void Init(bool debug, IIAPDelegate iapDelegate)
         {
             IAPService.iapDelegate = iapDelegate;
-            iapDelegate.OnQueryInventoryBegin();
-            iapDelegate.OnQueryInventoryEnd(0);
         }
 
         public static List<IAPInfoResource> GetIAPInfoResource()
@@ -45,33 +43,23 @@ namespace HiStudioGames.IAP
 
         public static string GetIAPLocalizedPrice(string iapKey)
         {
-            IAPInfoResource iap = Catalogue.FirstOrDefault(t => t.iap_key == iapKey);
-            return iap != null ? iap.localized_price : string.Empty;
+            return Catalogue.First(t => t.iap_key == iapKey).localized_price;
         }
 
         public static void Purchase(string iapKey, Action<PurchaseResult> callback, string payload)
         {
-            if (!approved.Contains(iapKey) || Catalogue.All(t => t.iap_key != iapKey))
-            {
-                Console.WriteLine("[IAP] purchase of " + iapKey + " not paid");
-                callback(PurchaseResult.Cancelled);
-                return;
-            }
-            Console.WriteLine("[IAP] purchase of " + iapKey + " paid");
-            if (iapDelegate != null)
-                iapDelegate.OnPurchaseArrived(iapKey);
-            callback(PurchaseResult.Success);
+            bool paid = approved.Contains(iapKey);
+            Console.WriteLine("[IAP] purchase of " + iapKey + (paid ? " paid" : " not paid"));
+            callback(paid ? PurchaseResult.Success : PurchaseResult.Cancelled);
         }
 
         public static void Restore(Action<RestoreResult> callback)
         {
-            List<string> keys = Catalogue.Where(t => approved.Contains(t.iap_key)).Select(t => t.iap_key).ToList();
+            List<string> keys = new List<string>(approved);
             RestoreResult result = keys.Count > 0 ? RestoreResult.Success : RestoreResult.NothingToRestore;
             Console.WriteLine("[IAP] restore: " + result + (keys.Count > 0 ? " " + string.Join(", ", keys) : string.Empty));
-            if (callback != null)
-                callback(result);
-            if (iapDelegate != null)
-                iapDelegate.OnRestoreArrived(new RestoreData { ret = result, IAPKeys = keys });
+            callback(result);
+            iapDelegate.OnRestoreArrived(new RestoreData { ret = result, IAPKeys = keys });
         }
     }
 }

@@ -4,8 +4,6 @@ namespace HiStudioGames.Notification
     public interface ILocalNotifyDelegate
     {
         int LocalNotifyEnabled { get; }
-        int[] AllNotifyId { get; }
         void AddAllNotifications();
-        void OpenViaNotify(string notifySource, bool isResume);
     }
 }

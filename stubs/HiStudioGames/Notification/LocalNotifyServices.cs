@@ -10,12 +10,10 @@ namespace HiStudioGames.Notification
         public class LocalNotify
         {
             public int Id;
-            public string Title;
             public string Body;
             public int DayCount;
             public int Hour;
             public int Minute;
-            public string NotifySource;
         }
 
         private const string RequestShownKey = "HiStudioGames_LocalNotifyRequestShown";
@@ -51,14 +49,16 @@ namespace HiStudioGames.Notification
             if (listener == null)
             {
                 listener = new GameObject("LocalNotifyServices").AddComponent<PauseListener>();
-                UnityEngine.Object.DontDestroyOnLoad(listener);
+                UnityEngine.Object.DontDestroyOnLoad(listener.gameObject);
             }
             Reschedule();
         }
 
         private static void Reschedule()
         {
-            ClearAll();
+            if (notifications.Count > 0)
+                Console.WriteLine("[Notify] cleared " + notifications.Count);
+            notifications.Clear();
             if (notifyDelegate.LocalNotifyEnabled > 0)
                 notifyDelegate.AddAllNotifications();
         }
@@ -81,15 +81,8 @@ namespace HiStudioGames.Notification
         public static void AddNotification(string title, string body, string action, string message, int notifyId, int dayCount, int hour, int minute, NotifyRepeatMode repeatMode, string notifySource)
         {
             notifications.RemoveAll(t => t.Id == notifyId);
-            notifications.Add(new LocalNotify { Id = notifyId, Title = title, Body = body, DayCount = dayCount, Hour = hour, Minute = minute, NotifySource = notifySource });
+            notifications.Add(new LocalNotify { Id = notifyId, Body = body, DayCount = dayCount, Hour = hour, Minute = minute });
             Console.WriteLine(string.Format("[Notify] #{0} in {1} day(s) at {2:00}:{3:00}: {4} - {5}", notifyId, dayCount, hour, minute, title, body));
-        }
-
-        public static void ClearAll()
-        {
-            if (notifications.Count > 0)
-                Console.WriteLine("[Notify] cleared " + notifications.Count);
-            notifications.Clear();
         }
     }
 }

@@ -13,15 +13,10 @@ namespace HiStudioGames.Utils
         /// </summary>
         public static string GetString(string category, string key, string defaultValue)
         {
-            if (category == AppService.CATEG_APPPARAMS)
-            {
-                if (appParams == null)
-                    appParams = SdkFiles.Read<Dictionary<string, string>>("AppParams.json");
-                string value;
-                if (key != null && appParams.TryGetValue(key, out value) && value != null)
-                    return value;
-            }
-            return defaultValue;
+            if (appParams == null)
+                appParams = SdkFiles.Read<Dictionary<string, string>>("AppParams.json");
+            string value;
+            return category == AppService.CATEG_APPPARAMS && appParams.TryGetValue(key, out value) ? value : defaultValue;
         }
     }
 }

@@ -10,15 +10,9 @@ namespace HiStudioGames.Utils
     /// </summary>
     internal static class SdkFiles
     {
-        internal static T Read<T>(string fileName) where T : new()
+        internal static T Read<T>(string fileName)
         {
-            string path = Path.Combine(AppContext.BaseDirectory, "Resources", fileName);
-            if (!File.Exists(path))
-            {
-                Console.WriteLine("[SDK] missing " + path);
-                return new T();
-            }
-            return JsonConvert.DeserializeObject<T>(File.ReadAllText(path)) ?? new T();
+            return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", fileName)));
         }
     }
 }

@@ -32,15 +32,7 @@ namespace BrivaRix.UIFramework
             get
             {
                 if (uiRoot == null)
-                {
-                    GameObject canvas = GameObject.Find("Canvas");
-                    if (canvas == null)
-                    {
-                        canvas = new GameObject("Canvas");
-                        canvas.AddComponent<Canvas>();
-                    }
-                    uiRoot = canvas.transform;
-                }
+                    uiRoot = GameObject.Find("Canvas").transform;
                 return uiRoot;
             }
         }

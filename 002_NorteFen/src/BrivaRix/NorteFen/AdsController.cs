@@ -6,6 +6,7 @@ using HiStudioGames.Analytics;
 using HiStudioGames.App;
 using HiStudioGames.Notification;
 using HiStudioGames.Utils;
+using UnityEngine;
 using BrivaRix.NorteFen.Controller;
 
 namespace BrivaRix.NorteFen
@@ -42,7 +43,7 @@ namespace BrivaRix.NorteFen
         /// <summary>
         /// 今天已看完的视频广告次数
         /// </summary>
-        internal int TodayRVCount { get { return UnityEngine.PlayerPrefs.GetString("RVShowDay") == DateTime.Now.ToString("yyyyMMdd") ? UnityEngine.PlayerPrefs.GetInt("RVShowCount") : 0; } }
+        internal int TodayRVCount { get { return PlayerPrefs.GetString("RVShowDay") == DateTime.Now.ToString("yyyyMMdd") ? PlayerPrefs.GetInt("RVShowCount") : 0; } }
         /// <summary>
         /// Banner广告显示状态
         /// </summary>
@@ -184,8 +185,8 @@ namespace BrivaRix.NorteFen
                 if (rewardVideoStatus == RewardVideoStatus.Completed)
                 {
                     this.lastRVOpenTime = DateTime.Now;
-                    UnityEngine.PlayerPrefs.SetInt("RVShowCount", this.TodayRVCount + 1);
-                    UnityEngine.PlayerPrefs.SetString("RVShowDay", DateTime.Now.ToString("yyyyMMdd"));
+                    PlayerPrefs.SetInt("RVShowCount", this.TodayRVCount + 1);
+                    PlayerPrefs.SetString("RVShowDay", DateTime.Now.ToString("yyyyMMdd"));
                 }
                 callback(rewardVideoStatus);
                 // 回调后显示banner

@@ -28,6 +28,14 @@ namespace BrivaRix.CallaVikView.View
             btnPoint.SetAct(playController.IsCanPlayRV);
         }
 
+        /// <summary>
+        /// Follows the video's daily limit and cooldown, which change with time.
+        /// </summary>
+        private void Update()
+        {
+            Refresh();
+        }
+
         public void OnClick()
         {
             MonoSingleton<AudioManager>.Instance.PlayAudio("s_click");

@@ -1,4 +1,3 @@
-
 namespace BrivaRix.CallaVikView.View
 {
     /// <summary>

@@ -1074,6 +1074,7 @@ namespace BrivaRix.CallaVikView.View
             // Progress is saved before teardown so the current state is persisted.
             playController.Save();
             MyDestory();
+            MonoSingleton<HiUIManager>.Instance.Close(PlayViewManager.GetGuideUIWindowData());
             base.Closed();
         }
 

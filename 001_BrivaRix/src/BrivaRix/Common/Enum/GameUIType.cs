@@ -1,4 +1,3 @@
-
 namespace BrivaRix.Common.Enum
 {
     /// <summary>

@@ -13,7 +13,7 @@ namespace BrivaRix.Common.Interface
         /// <summary>
         /// 本地推送是否开启
         /// </summary>
-        bool IsNotificationEnable { get; set; }
+        bool IsNotificationEnable { get; }
 
         void Init();
 

@@ -32,8 +32,6 @@ namespace BrivaRix.NorteFen.Controller
 
 		#endregion
 
-		public GameController() { }
-
 		#region Interface
 
 		public void Init()

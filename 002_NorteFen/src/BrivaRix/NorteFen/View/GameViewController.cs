@@ -35,26 +35,18 @@ namespace BrivaRix.NorteFen.View
 		public void Init(IGameController gameController)
 		{
 			this.gameController = (GameController)gameController;
-			SpecialRecommonUIHasOpen = false;
-		}
-
-		public void Show(string uiName)
-		{
-			Show(uiName, null);
 		}
 
 		/// <summary>
 		/// 打开界面，预制体在 UIPrefabs/界面名/界面名
 		/// </summary>
-		public void Show(string uiName, IUIData data)
+		public void Show(string uiName)
 		{
-			if (uiName == nameof(StartUI) && data == null)
-				data = GetStartUIData();
 			if (uiName == nameof(StartUI))
 				Close(nameof(PackUI));
 			if (uiName == nameof(SpecialOfferUI))
 				SpecialRecommonUIHasOpen = true;
-			HiUIManager.Instance.Show(GetWindowData(uiName, data));
+			HiUIManager.Instance.Show(GetWindowData(uiName));
 		}
 
 		/// <summary>
@@ -62,13 +54,12 @@ namespace BrivaRix.NorteFen.View
 		/// </summary>
 		public void Refresh(string uiName)
 		{
-			IUIData data = uiName == nameof(StartUI) ? GetStartUIData() : null;
-			HiUIManager.Instance.Show(GetWindowData(uiName, data));
+			HiUIManager.Instance.Show(GetWindowData(uiName));
 		}
 
 		public void Close(string uiName)
 		{
-			HiUIManager.Instance.Close(GetWindowData(uiName, null));
+			HiUIManager.Instance.Close(GetWindowData(uiName));
 		}
 
 		#endregion
@@ -247,17 +238,7 @@ namespace BrivaRix.NorteFen.View
 		/// </summary>
 		public TopTipsUI ShowTopTipsUI(Transform parent)
 		{
-			GameObject go = UnityEngine.Object.Instantiate(ResourceManager.PrefabPool["TopTipsUI"]);
-			go.transform.SetParent(parent);
-			go.transform.localPosition = Vector3.zero;
-			go.transform.localRotation = Quaternion.identity;
-			go.transform.localScale = Vector3.one;
-			RectTransform rect = go.GetComponent<RectTransform>();
-			rect.pivot = new Vector2(0.5f, 1);
-			rect.anchorMax = Vector2.one;
-			rect.anchorMin = Vector2.zero;
-			rect.sizeDelta = Vector2.zero;
-			return go.GetComponent<TopTipsUI>();
+			return UnityEngine.Object.Instantiate(ResourceManager.PrefabPool["TopTipsUI"], parent).GetComponent<TopTipsUI>();
 		}
 
 		/// <summary>
@@ -278,13 +259,13 @@ namespace BrivaRix.NorteFen.View
 			HiUIManager.Instance.SetBanner(isShow, position == BannerPosition.BOTTOM ? BannerType.Bottom : BannerType.Top, bannerHeight);
 		}
 
-		WindowData GetWindowData(string uiName, IUIData data)
+		WindowData GetWindowData(string uiName)
 		{
 			return new WindowData
 			{
 				Path = "UIPrefabs/" + uiName + "/" + uiName,
 				UIType = uiName == nameof(StartUI) ? UIType.UIWindowType : UIType.UIDialogType,
-				UIData = data,
+				UIData = uiName == nameof(StartUI) ? GetStartUIData() : null,
 			};
 		}
 

@@ -1,4 +1,3 @@
-
 namespace BrivaRix.CallaVik.View.Data
 {
     /// <summary>

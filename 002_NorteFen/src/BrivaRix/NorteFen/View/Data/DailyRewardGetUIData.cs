@@ -1,4 +1,3 @@
-
 namespace BrivaRix.NorteFen.View.Data
 {
 	/// <summary>
