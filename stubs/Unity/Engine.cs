@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Time, Debug, Screen, Camera, Canvas, CanvasGroup, coroutine yields, SerializeField.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -72,6 +73,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal readonly Stack<IEnumerator> parents = new Stack<IEnumerator>();
         internal bool done, endOfFrame;
         internal double resumeAt;
         internal int resumeFrame;

@@ -338,10 +338,23 @@ namespace UnityEngine
             }
             if (!moved)
             {
-                co.done = true;
+                // A nested enumerator that ends hands on to the one that yielded it.
+                if (co.parents.Count == 0) co.done = true;
+                else
+                {
+                    co.routine = co.parents.Pop();
+                    Step(co);
+                }
                 return;
             }
             object y = co.routine.Current;
+            if (y is IEnumerator nested)
+            {
+                co.parents.Push(co.routine);
+                co.routine = nested;
+                Step(co);
+                return;
+            }
             co.endOfFrame = y is WaitForEndOfFrame;
             co.resumeFrame = co.endOfFrame ? frameCount : frameCount + 1;
             co.resumeAt = y is WaitForSeconds w ? clock + w.seconds : 0;
