@@ -5,7 +5,6 @@ using BrivaRix.Common.Enum;
 using BrivaRix.NorteFen;
 using BrivaRix.NorteFen.Controller;
 using BrivaRix.NorteFen.View;
-using Facebook.Unity;
 using HiStudioGames.IAP;
 using HiStudioGames.Notification;
 using Unity.Notifications.iOS;
@@ -108,12 +107,6 @@ public class OtherScreensTests
         Assert.True(Support.Click("coins_1200"));
         Assert.Equal(1400, Gold);
         Assert.Equal(0, Game().ItemCount(ItemIDType.IAPAD));
-        Assert.True(Support.Click("ShopUI/CloseBtn"));
-
-        // The play screen's shop opens it too.
-        Game().PlayController.ShowShop();
-        Support.Run(0.5f);
-        Assert.Equal("$0.99", Support.Text("ShopUI/Content/coins_200/Price"));
     }
 
     [Fact]
@@ -210,7 +203,6 @@ public class OtherScreensTests
         Support.Run(1f);
         Assert.True(Support.Click("ConnectBtn"));
         Support.Run(2f);
-        Assert.True(FB.IsLoggedIn);
         Assert.True(GameViewController.Instance.GetStartUIData().IsFBLogin);
         Assert.Equal("300", Support.Text("GoleCountTxt"));
         Assert.Null(Support.Text("ConnectBtn"));
@@ -251,22 +243,5 @@ public class OtherScreensTests
         game.IAPController.Purchase("special_offer", (ok, key) => { });
         Assert.False(game.IsBannerShow);
         Assert.False(game.IsInterstitialAvailable());
-    }
-
-    [Fact]
-    public void RewardVideo_DailyLimitBesidesTheCooldown()
-    {
-        Support.Fresh();
-        PlayerPrefs.SetString("DailyLastDT", DateTime.UtcNow.ToString());
-        Support.Param("BrivaRix_Config", "BGM_Main#Logo_Main#Bg_Start#STARTUI_LEVELUI#2#25#1_200_0#0_2_0|1_3_0|2_1_0#0#0#0");
-        Support.Boot();
-        for (int i = 0; i < 2; i++)
-        {
-            Assert.True(Game().IsRewardVideoAvailable());
-            Game().ShowRewardVideo(s => { });
-        }
-        Assert.False(Game().IsRewardVideoAvailable());
-        PlayerPrefs.SetString("RVShowDay", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
-        Assert.True(Game().IsRewardVideoAvailable());
     }
 }

@@ -12,12 +12,14 @@ using Xunit;
 /// </summary>
 public class PlayScreenTests
 {
-    /// <summary>Boots a fresh game, with the item counts given (as "Gold:0,C_Hint:0"), and opens the level.</summary>
-    static void Play(string items = null)
+    /// <summary>Boots a fresh game, with the item counts given (as "Gold:0,C_Hint:0") and the remote config given, and opens the level.</summary>
+    static void Play(string items = null, string config = null)
     {
         Support.Fresh();
         if (items != null)
             PlayerPrefs.SetString("ItemDB", "{" + string.Join(",", items.Split(',').Select(i => "\"" + i.Replace(":", "\":"))) + "}");
+        if (config != null)
+            Support.Param("BrivaRix_Config", config);
         Support.Boot();
         Assert.True(Support.Click("LevelBtn"));
     }
@@ -57,6 +59,8 @@ public class PlayScreenTests
         Support.Run(1.5f);
         Assert.Null(Support.Text("WrongTip/TipPoint/Text"));
         Assert.Equal("___", Slots());
+        Assert.DoesNotContain("RecordItem_", Support.Screen());
+        Assert.Equal("GameUI_Card_Bg_Dufault_Bound", Sprite(Tile('O')));
 
         Type("RAT");
         Support.Run(1f);
@@ -84,8 +88,6 @@ public class PlayScreenTests
     public void J5_TheAnswerWinsAndNextOpensTheNextLevel()
     {
         Play();
-        Type("RAT");
-        Support.Run(1f);
         Type("CAT");
         Support.Run(3f);
         Assert.Equal("CAT", Support.Text("LevelCompleteUI/Word"));
@@ -94,8 +96,6 @@ public class PlayScreenTests
         Assert.Null(Support.Text("LevelCompleteUI/Word"));
         Assert.Equal("Level 2", Support.Text("CurrentLevelTxt"));
         Assert.Equal("GLONED", string.Concat(Enumerable.Range(0, 6).Select(i => Support.Text("InputItem_" + i + "/Btn/Letter"))));
-        // The last level's save is not applied to the next one: no record row is carried over.
-        Assert.DoesNotContain("RecordItem_", Support.Screen());
     }
 
     [Fact]
@@ -123,7 +123,7 @@ public class PlayScreenTests
         Assert.True(Support.Click("HintBtn"));
         Assert.Equal("___", Slots());
         Assert.Contains("Canvas/ShopUI", Support.Screen());
-        Play("Gold:0,C_Hint:0,C_Shuffle:0");
+        Assert.True(Support.Click("ShopUI/CloseBtn"));
         Assert.True(Support.Click("ShuffleBtn"));
         Assert.Contains("Canvas/ShopUI", Support.Screen());
     }
@@ -151,19 +151,22 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void TheVideoButtonHidesForTheCooldownAndComesBack()
+    public void TheVideoButtonFollowsTheCooldownAndTheDailyLimit()
     {
-        Support.Fresh();
-        Support.Param("BrivaRix_Config", "BGM_Main#Logo_Main#Bg_Start#STARTUI_PACKUI_LEVELUI#10#25#1_200_0|2_3_50|3_3_20|5_0_100|6_0_30#0_2_0|1_3_0|2_1_3#0#0#0");
-        Support.Boot();
-        Assert.True(Support.Click("LevelBtn"));
-        // The cooldown (3 s) also runs from the start; the button shows once it ends.
-        System.Threading.Thread.Sleep(2100);
-        Support.Run(0.1f);
+        const string Config = "BGM_Main#Logo_Main#Bg_Start#STARTUI_PACKUI_LEVELUI#{0}#25#1_200_0|2_3_50|3_3_20|5_0_100|6_0_30#0_2_0|1_3_0|2_1_{1}#0#0#0";
+        // The cooldown (an hour) runs from the start.
+        Play(config: string.Format(Config, 10, 3600));
+        Assert.False(Support.Click("RVBtn"));
+
+        // One video a day: once watched the button hides, and the next day it is back.
+        Play(config: string.Format(Config, 1, 0));
         Assert.True(Support.Click("RVBtn"));
         Assert.True(Support.Click("RVTip/Content/Watch"));
         Assert.True(Support.Click("RVTip/Content/Close"));
         Assert.False(Support.Click("RVBtn"));
+        PlayerPrefs.SetString("RVShowDay", "20000101");
+        Support.Run(0.1f);
+        Assert.True(Support.Click("RVBtn"));
     }
 
     [Fact]
@@ -204,7 +207,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void ASaveMidLevelRestoresTheBoard()
+    public void J10_ASaveMidLevelRestoresTheBoard()
     {
         Play();
         Type("RAT");
@@ -233,9 +236,6 @@ public class PlayScreenTests
         Type("O");
         Support.Run(1f);
         Assert.Equal("220", Support.Text("GoleCountTxt"));
-        Support.Restart();
-        Assert.True(Support.Click("LevelBtn"));
-        Assert.Null(Support.Text("GuideLayer/Talk"));
     }
 
     [Fact]

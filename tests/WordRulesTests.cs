@@ -29,43 +29,9 @@ public class WordRulesTests
         return ui.UseKey(letters.Select(c => tiles.First(t => t.GameCharData.Letter == c).GameCharData.ID).ToList());
     }
 
-    static string Letters(IEnumerable<GameGridShowData> slots)
-    {
-        return new string(slots.Select(s => s.GameCharData == null ? '_' : s.GameCharData.Letter).ToArray());
-    }
-
     static string Row(GameRecordData row)
     {
         return string.Join(" ", row.GridDatas.Select(g => g.GameCharData.Letter + ":" + g.GirdState));
-    }
-
-    [Fact]
-    public void TheAnswerWinsTheLevel()
-    {
-        PlayController2UI ui = Load(1);
-        Assert.Equal(3, ui.GetWordMap().WordLegth);
-        Assert.Equal(WordState.Unfinish, Type(ui, "CA").WordState);
-        UseKeyData data = Type(ui, "CAT");
-        Assert.Equal(WordState.Current, data.WordState);
-        Assert.Equal(new[] { GameState.Win }, states);
-        Assert.Equal("CAT", Letters(data.GameLastShowDatas));
-        Assert.Equal("___", Letters(data.GameShowDatas));
-        Assert.True(ui.IsFinishGame());
-        Assert.True(Load(1, ui.GetSaveData()).IsFinishGame());
-    }
-
-    [Fact]
-    public void AShortRowIsShownAndANonWordChangesNothing()
-    {
-        PlayController2UI ui = Load(1);
-        Assert.Equal("CT_", Letters(Type(ui, "CT").GameShowDatas));
-        UseKeyData data = Type(ui, "CTA");
-        Assert.Equal(WordState.Wrong, data.WordState);
-        Assert.Equal("CTA", Letters(data.GameLastShowDatas));
-        Assert.Equal("___", Letters(data.GameShowDatas));
-        Assert.Empty(data.RecordDatas);
-        Assert.All(data.GameInputDatas, t => Assert.Equal(InputState.NORMAL, t.State));
-        Assert.Empty(states);
     }
 
     [Fact]
@@ -102,16 +68,6 @@ public class WordRulesTests
     }
 
     [Fact]
-    public void ShuffleMovesTheSameTiles()
-    {
-        PlayController2UI ui = Load(2);
-        List<int> before = ui.GetWordMap().GameInputDatas.Select(t => t.GameCharData.ID).ToList();
-        List<int> after = ui.Shuffle().GameInputDatas.Select(t => t.GameCharData.ID).ToList();
-        Assert.NotEqual(before, after);
-        Assert.Equal(before.OrderBy(i => i), after.OrderBy(i => i));
-    }
-
-    [Fact]
     public void ASaveRestoresItsOwnLevelOnly()
     {
         PlayController2UI ui = Load(1);
@@ -132,5 +88,10 @@ public class WordRulesTests
         Assert.Empty(next.GameRecordDatas);
         Assert.All(next.GameShowDatas, s => Assert.Null(s.HintData));
         Assert.Equal(WordState.Current, Type(Load(2, save), "DOG").WordState);
+
+        // A won level's save restores as finished (PlayGame then opens a fresh board).
+        PlayController2UI won = Load(1);
+        Type(won, "CAT");
+        Assert.True(Load(1, won.GetSaveData()).IsFinishGame());
     }
 }

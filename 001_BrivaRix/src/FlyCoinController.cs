@@ -9,11 +9,9 @@ using UnityEngine.UI;
 public class FlyCoinController : MonoSingleton<FlyCoinController>
 {
     private const float FLY_TIME = 0.5f;
-    private const float FLY_INTERVAL = 0.1f;
 
     /// <summary>
-    /// The coins are placed under the target's parent so they draw on its canvas; each leaves a
-    /// little after the one before.
+    /// The coins are placed under the target's parent so they draw on its canvas.
     /// </summary>
     public void FlyCoin(Transform from, Transform to, int count, Action onArrived)
     {
@@ -24,11 +22,11 @@ public class FlyCoinController : MonoSingleton<FlyCoinController>
             coin.AddComponent<Image>();
             coin.transform.SetParent(to.parent, false);
             coin.transform.position = from.position;
-            coin.transform.DOMove(to.position, FLY_TIME + i * FLY_INTERVAL).OnComplete(() =>
+            coin.transform.DOMove(to.position, FLY_TIME).OnComplete(() =>
             {
                 Destroy(coin);
                 arrived++;
-                if (arrived == count && onArrived != null)
+                if (arrived == count)
                 {
                     onArrived();
                 }

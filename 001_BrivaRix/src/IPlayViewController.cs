@@ -135,9 +135,13 @@ public class PlayViewController : MonoSingleton<PlayViewController>, IPlayViewCo
             {
                 isDialogPause = isPause;
                 if (isPause)
+                {
                     MonoSingleton<PlaySaveMgr>.Instance.PlayController.PauseGame();
+                }
                 else
+                {
                     Pause(false);
+                }
             }
         }
     }

@@ -1,4 +1,3 @@
-using WordBoundPlay;
 using UnityEngine;
 using BrivaRix.CallaVik.WordBound;
 using BrivaRix.Common.Interface;
@@ -7,8 +6,6 @@ using BrivaRix.Analytics;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using HiStudioGames.Utils;
-using HiStudioGames.Analytics;
 
 /// <summary>
 /// 游戏过程控制器

@@ -1,8 +1,6 @@
 using UnityEngine;
 using HiStudioGames.App;
 using UnityEngine.SceneManagement;
-using HiStudioGames.Common;
-using HiStudioGames.Utils;
 using UnityEngine.UI;
 //隐私弹窗
 public class PrivacyUI : MonoBehaviour

@@ -1,9 +1,5 @@
-using BrivaRix.Common;
 using BrivaRix.Common.Enum;
-using BrivaRix.NorteFen.Controller;
 using BrivaRix.NorteFen.View;
-using BrivaRix.NorteFen.View.Data;
-using BrivaRix.UIFramework;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

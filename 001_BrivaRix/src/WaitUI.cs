@@ -1,11 +1,6 @@
-using BrivaRix.Common;
-using BrivaRix.Common.Enum;
-using BrivaRix.NorteFen.Controller;
 using BrivaRix.NorteFen.View;
 using BrivaRix.NorteFen.View.Data;
 using BrivaRix.UIFramework;
-using HiStudioGames.Analytics;
-using HiStudioGames.IAP;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,11 +1,7 @@
 using System;
-using BrivaRix.Analytics;
 using BrivaRix.Common.Enum;
 using HiStudioGames.Ads;
-using HiStudioGames.Analytics;
 using HiStudioGames.App;
-using HiStudioGames.Notification;
-using HiStudioGames.Utils;
 using UnityEngine;
 using BrivaRix.NorteFen.Controller;
 

@@ -1,10 +1,8 @@
-using BrivaRix.Analytics;
 using BrivaRix.Common.Enum;
 using BrivaRix.Common.Interface;
 using HiStudioGames.App;
 using HiStudioGames.Common;
 using HiStudioGames.IAP;
-using HiStudioGames.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using BrivaRix.Common.Enum;
 using BrivaRix.Common.Interface;
-using HiStudioGames.Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

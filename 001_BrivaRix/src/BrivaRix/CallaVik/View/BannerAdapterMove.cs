@@ -27,19 +27,7 @@ namespace BrivaRix.CallaVik.View
         /// </summary>
         public void SetBannerSite(BannerUISite site, float length)
         {
-            RectTransform rect = GetRect();
-            switch (site)
-            {
-                case BannerUISite.Top:
-                    rect.anchoredPosition = normalPosition + new Vector2(0, -length);
-                    break;
-                case BannerUISite.Down:
-                    rect.anchoredPosition = normalPosition + new Vector2(0, length);
-                    break;
-                default:
-                    rect.anchoredPosition = normalPosition;
-                    break;
-            }
+            GetRect().anchoredPosition = normalPosition + new Vector2(0, site == BannerUISite.Top ? -length : length);
         }
 
         public void SetNormal()

@@ -1,4 +1,3 @@
-using BrivaRix.HiBase.Common;
 using BrivaRix.CallaVik.WordBound;
 using UnityEngine;
 using UnityEngine.UI;

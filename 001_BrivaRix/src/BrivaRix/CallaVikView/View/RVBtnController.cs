@@ -13,7 +13,7 @@ namespace BrivaRix.CallaVikView.View
         private GameObject btnPoint;
 
         /// <summary>
-        /// The item counts and the video state are read from the game's PlayController.
+        /// The video state is read from the game's PlayController.
         /// </summary>
         private PlayController playController;
 

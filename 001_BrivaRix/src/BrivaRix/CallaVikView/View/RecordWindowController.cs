@@ -59,7 +59,7 @@ namespace BrivaRix.CallaVikView.View
                 GameRecordData data = row < datas.Count ? datas[row] : null;
                 for (int column = 0; column < wordLength; column++)
                 {
-                    GameGridRecordData grid = data != null && column < data.GridDatas.Count ? data.GridDatas[column] : null;
+                    GameGridRecordData grid = data != null ? data.GridDatas[column] : null;
                     recordItems[row * wordLength + column].RefreshData(grid);
                 }
             }

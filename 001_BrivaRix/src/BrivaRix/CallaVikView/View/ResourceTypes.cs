@@ -1,7 +1,7 @@
 namespace BrivaRix.CallaVikView.View
 {
     /// <summary>
-    /// Tone of a chapter's background; the chapter's Tone number is cast to it (0 Light, 1 Dark).
+    /// Tone of a chapter's background; the chapter's ThemeType number is cast to it (0 Light, 1 Dark).
     /// </summary>
     public enum BackgroundType
     {

@@ -75,14 +75,14 @@ namespace BrivaRix.CallaVikView.View
             this.datas = datas;
             for (int i = 0; i < showItems.Count; i++)
             {
-                GameGridShowData data = i < datas.Count ? datas[i] : null;
+                GameGridShowData data = datas[i];
                 Text text = showItems[i].GetText("Letter");
                 TextData textData = BoundResourcesManager.GetTextData(TextContentType.ShowGridNormal);
-                if (data != null && data.GameCharData != null)
+                if (data.GameCharData != null)
                 {
                     text.text = GameUtil.GetChar(data.GameCharData.LetterID).ToString();
                 }
-                else if (data != null && data.HintData != null)
+                else if (data.HintData != null)
                 {
                     text.text = data.HintData.CharData.Letter.ToString();
                     textData = BoundResourcesManager.GetTextData(TextContentType.ShowGridHint);
@@ -139,11 +139,7 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         public Vector3 GetItemPosition(int showId)
         {
-            if (showId >= 0 && showId < showItems.Count)
-            {
-                return showItems[showId].transform.position;
-            }
-            return showItemPoint.position;
+            return showItems[showId].transform.position;
         }
 
         public SettleViewData GetViewData()
@@ -156,7 +152,7 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         private void OnItemClick(int index)
         {
-            if (index < datas.Count && datas[index].GameCharData != null)
+            if (datas[index].GameCharData != null)
             {
                 viewCtrl.Clean(index);
             }

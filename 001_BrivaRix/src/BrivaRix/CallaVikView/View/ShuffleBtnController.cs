@@ -21,7 +21,7 @@ namespace BrivaRix.CallaVikView.View
         private GameObject countPoint;
 
         /// <summary>
-        /// The item counts and the video state are read from the game's PlayController.
+        /// The shuffle count and cost are read from the game's PlayController.
         /// </summary>
         private PlayController playController;
         private WordBoundPlayViewController wordBoundPlayViewController;

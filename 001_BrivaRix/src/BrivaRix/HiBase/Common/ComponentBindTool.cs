@@ -13,36 +13,25 @@ namespace BrivaRix.HiBase.Common
         /// </summary>
         public Transform GetTransform(string key)
         {
-            return Find(this.transform, key);
+            Transform[] all = GetComponentsInChildren<Transform>(true);
+            for (int i = 0; i < all.Length; i++)
+            {
+                if (all[i].name == key)
+                {
+                    return all[i];
+                }
+            }
+            return null;
         }
 
         public Image GetImage(string key)
         {
-            Transform target = GetTransform(key);
-            return target != null ? target.GetComponent<Image>() : null;
+            return GetTransform(key).GetComponent<Image>();
         }
 
         public Text GetText(string key)
         {
-            Transform target = GetTransform(key);
-            return target != null ? target.GetComponent<Text>() : null;
-        }
-
-        private static Transform Find(Transform parent, string key)
-        {
-            if (parent.name == key)
-            {
-                return parent;
-            }
-            for (int i = 0; i < parent.childCount; i++)
-            {
-                Transform target = Find(parent.GetChild(i), key);
-                if (target != null)
-                {
-                    return target;
-                }
-            }
-            return null;
+            return GetTransform(key).GetComponent<Text>();
         }
     }
 }

@@ -31,37 +31,22 @@ namespace BrivaRix.HiBase.Common
                 }
             }
             GameObject obj = Object.Instantiate(prefab);
-            obj.SetActive(true);
             prefabOf[obj] = prefab;
             return obj;
         }
 
         /// <summary>
-        /// Hides the object and keeps it for its prefab; an object not made here is destroyed.
+        /// Hides the object and keeps it for the prefab it was copied from.
         /// </summary>
         public static void Recycle(GameObject obj)
         {
-            GameObject prefab;
-            if (obj == null)
-            {
-                return;
-            }
-            if (!prefabOf.TryGetValue(obj, out prefab))
-            {
-                Object.Destroy(obj);
-                return;
-            }
             obj.SetActive(false);
-            Stack<GameObject> stack;
-            if (!pool.TryGetValue(prefab, out stack))
+            GameObject prefab = prefabOf[obj];
+            if (!pool.ContainsKey(prefab))
             {
-                stack = new Stack<GameObject>();
-                pool[prefab] = stack;
+                pool[prefab] = new Stack<GameObject>();
             }
-            if (!stack.Contains(obj))
-            {
-                stack.Push(obj);
-            }
+            pool[prefab].Push(obj);
         }
     }
 }

@@ -15,18 +15,14 @@ namespace BrivaRix.HiBase.Common
         public void SetTargetLowLayer()
         {
             Canvas[] canvases = GetComponentsInChildren<Canvas>(true);
-            if (canvases.Length == 0)
-            {
-                return;
-            }
-            int low = canvases[0].sortingOrder;
-            for (int i = 1; i < canvases.Length; i++)
+            int low = int.MaxValue;
+            for (int i = 0; i < canvases.Length; i++)
             {
                 low = Mathf.Min(low, canvases[i].sortingOrder);
             }
             for (int i = 0; i < canvases.Length; i++)
             {
-                canvases[i].sortingOrder = canvases[i].sortingOrder - low + TargetLayer;
+                canvases[i].sortingOrder += TargetLayer - low;
             }
         }
     }
