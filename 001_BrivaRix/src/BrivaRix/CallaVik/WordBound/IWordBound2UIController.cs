@@ -11,6 +11,9 @@ namespace BrivaRix.CallaVik.WordBound {
         void PlayRV(Action<RewardVideoStatus> callback);
         int HintCount { get; }
         int HintCost { get; }
+        int ShuffleCount { get; }
+        int ShuffleCost { get; }
+        bool IsCanPlayRV { get; }
         int Coin { get; }
         bool IsHasGuide();
         void CheckGuide();

@@ -12,14 +12,11 @@ namespace BrivaRix.CallaVikView.View
         [SerializeField]
         private GameObject btnPoint;
 
-        /// <summary>
-        /// The video state is read from the game's PlayController.
-        /// </summary>
-        private PlayController playController;
+        private IWordBound2UIController playController;
 
         public void Init(WordBoundPlayViewController view, IWordBound2UIController playController)
         {
-            this.playController = (PlayController)playController;
+            this.playController = playController;
             Refresh();
         }
 

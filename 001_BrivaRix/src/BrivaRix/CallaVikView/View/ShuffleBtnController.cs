@@ -20,15 +20,12 @@ namespace BrivaRix.CallaVikView.View
         [SerializeField]
         private GameObject countPoint;
 
-        /// <summary>
-        /// The shuffle count and cost are read from the game's PlayController.
-        /// </summary>
-        private PlayController playController;
+        private IWordBound2UIController playController;
         private WordBoundPlayViewController wordBoundPlayViewController;
 
         public void Init(WordBoundPlayViewController wordBoundPlayViewController, IWordBound2UIController playController)
         {
-            this.playController = (PlayController)playController;
+            this.playController = playController;
             this.wordBoundPlayViewController = wordBoundPlayViewController;
             image.sprite = BoundResourcesManager.GetSprite(SpriteType.Shuffle);
             Refresh();
