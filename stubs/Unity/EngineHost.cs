@@ -140,7 +140,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>"path: text" for every active text that is not empty, "path: [button]" for every active button ("[button, off]" when it takes no click).</summary>
+        /// <summary>"path: text" for every active text that is not empty, "path: [image sprite]" for every image showing a sprite, "path: [button] at x,y" for every active button ("[button, off]" when it takes no click).</summary>
         public static List<string> Describe()
         {
             var lines = new List<string>();
@@ -151,7 +151,8 @@ namespace UnityEngine
                 {
                     if (c is Text t && t.enabled && t.text.Length > 0) lines.Add($"{path}: {t.text}");
                     else if (c is TMPro.TextMeshProUGUI tmp && tmp.enabled && tmp.text.Length > 0) lines.Add($"{path}: {tmp.text}");
-                    else if (c is Button b && b.enabled) lines.Add($"{path}: [button{(Clickable(b) ? "" : ", off")}]");
+                    else if (c is Image img && img.enabled && img.sprite != null) lines.Add($"{path}: [image {img.sprite.name}]");
+                    else if (c is Button b && b.enabled) lines.Add($"{path}: [button{(Clickable(b) ? "" : ", off")}] at {b.transform.position.x:0},{b.transform.position.y:0}");
                 }
             }
             return lines;
