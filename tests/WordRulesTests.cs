@@ -35,6 +35,20 @@ public class WordRulesTests
     }
 
     [Fact]
+    public void AShortRowWaitsANonWordChangesNothingAndTheAnswerWins()
+    {
+        PlayController2UI ui = Load(1);
+        Assert.Equal(WordState.Unfinish, Type(ui, "CA").WordState);
+        UseKeyData wrong = Type(ui, "OCE");
+        Assert.Equal(WordState.Wrong, wrong.WordState);
+        Assert.Empty(wrong.RecordDatas);
+        Assert.Empty(states);
+        Assert.Equal(WordState.Win, Type(ui, "CAT").WordState);
+        Assert.Equal(new[] { GameState.Win }, states);
+        Assert.True(ui.IsFinishGame());
+    }
+
+    [Fact]
     public void AWordBecomesARecordRowAndGreysAbsentLetters()
     {
         PlayController2UI ui = Load(11);
