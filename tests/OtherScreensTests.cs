@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using BrivaRix.Common.Enum;
@@ -51,6 +52,21 @@ public class OtherScreensTests
         reward.Init(Game());
         Game().ItemDB[ItemIDType.GOLD] = 100;
         Assert.All(reward.GetDailyReward(), p => Assert.Contains(p[ItemIDType.GOLD], new[] { 25, 30 }));
+
+        // A claim reads the same after the device's language changes.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            reward.OpenRewardPackage(null);
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            reward.Init(Game());
+            Assert.Null(reward.GetDailyReward());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

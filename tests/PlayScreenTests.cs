@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -96,6 +97,11 @@ public class PlayScreenTests
         Assert.Null(Support.Text("LevelCompleteUI/Word"));
         Assert.Equal("Level 2", Support.Text("CurrentLevelTxt"));
         Assert.Equal("GLONED", string.Concat(Enumerable.Range(0, 6).Select(i => Support.Text("InputItem_" + i + "/Btn/Letter"))));
+        // The hint button's flash, cut off when the settle hid the buttons, shows its icon and flashes again.
+        Transform flash = Find("PlayUI/Content/Buttons/HintBtn/BtnAni");
+        Assert.True(flash.Find("hidePoint").gameObject.activeSelf);
+        Support.Run(20f);
+        Assert.True(flash.GetComponent<BrivaRix.CallaVikView.View.BtnAniController>().IsPlay());
     }
 
     [Fact]
@@ -164,6 +170,13 @@ public class PlayScreenTests
         Assert.True(Support.Click("RVTip/Content/Watch"));
         Assert.True(Support.Click("RVTip/Content/Close"));
         Assert.False(Support.Click("RVBtn"));
+        // A language with another calendar still counts the same day.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+        Support.Run(0.1f);
+        bool shown = Support.Click("RVBtn");
+        CultureInfo.CurrentCulture = culture;
+        Assert.False(shown);
         PlayerPrefs.SetString("RVShowDay", "20000101");
         Support.Run(0.1f);
         Assert.True(Support.Click("RVBtn"));

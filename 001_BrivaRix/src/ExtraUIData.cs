@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //游戏界面数据
-public class ExtraUIData : MonoBehaviour
+public class ExtraUIData : MonoBehaviour, IUIData
 {
     // Start is called before the first frame update
     void Start()

@@ -512,9 +512,8 @@ public partial class PlayController : IWordBound2UIController,IPlayController
     public SettleData GetSettleData()
     {
         SettleData settleData = playSDK.GetSettleData();
-        // The time is clamped at zero. Before any win endTime is 0, so with startTime 12.3 the
-        // value 0 - 12.3 gives 0.
-        settleData.PlayTime = Mathf.Max(new float[]{endTime - startTime,0 , endTime - startTime});
+        // The time adds the saved lastPlayTime, as PlayTime() does, and is clamped at zero.
+        settleData.PlayTime = Mathf.Max(new float[]{endTime - startTime + lastPlayTime,0 , endTime - startTime + lastPlayTime});
         return settleData;
     }
 

@@ -63,15 +63,13 @@ public class PlayViewManager
         };
     }
 
-    /// <summary>
-    /// The uiData argument is not copied into the result, so UIData stays unset here.
-    /// </summary>
     public static WindowData GetExtraUIWindowData(ExtraUIData uiData)
     {
         return new WindowData()
         {
             Path = ExtraUIWindowData.Path,
             UIType = ExtraUIWindowData.UIType,
+            UIData = uiData,
         };
     }
 

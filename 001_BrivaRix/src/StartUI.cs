@@ -414,7 +414,9 @@ public class StartUI : UIWindowBase
 
 
             // The gift effect and click listener are created each time the button goes from hidden
-            // to shown.
+            // to shown, replacing the previous ones.
+            if (Gift)
+                Destroy(Gift);
             Gift = Instantiate(ResourceManager.EffectPool["StartUI_BuyBox_01"]);
 
             Gift.GetComponent<LogoScripts.ParticleLayerSet>().TargetLayer = MaxSortingOrder;
@@ -424,6 +426,7 @@ public class StartUI : UIWindowBase
             Gift.transform.localPosition = new Vector3(5, 5, 0);
             Gift.transform.localRotation = Quaternion.identity;
             Gift.transform.localScale = Vector3.one;
+            BuyBoxBg.onClick.RemoveAllListeners();
             BuyBoxBg.onClick.AddListener(() => {
                 AudioManager.Instance.PlayAudio("s_click");
 

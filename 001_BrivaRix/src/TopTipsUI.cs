@@ -373,9 +373,8 @@ public class TopTipsUI : MonoBehaviour
         {
             yield return tempReame;
             waittimer -= Time.deltaTime;
-            // Alpha begins at 0.5/3 ≈ 0.17 rather than 1, so the label drops sharply, then fades
-            // until alpha goes under 0.05.
-            MoveUpAnimationRenderGroup.alpha = Mathf.Lerp(0f, 1f, waittimer / 3f);
+            // Alpha fades from 1 over 0.5 s until it goes under 0.05.
+            MoveUpAnimationRenderGroup.alpha = Mathf.Lerp(0f, 1f, waittimer / 0.5f);
             if (MoveUpAnimationRenderGroup.alpha < 0.05)
             {
                 break;

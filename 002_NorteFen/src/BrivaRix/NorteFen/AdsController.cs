@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BrivaRix.Common.Enum;
 using HiStudioGames.Ads;
 using HiStudioGames.App;
@@ -39,7 +40,7 @@ namespace BrivaRix.NorteFen
         /// <summary>
         /// 今天已看完的视频广告次数
         /// </summary>
-        internal int TodayRVCount { get { return PlayerPrefs.GetString("RVShowDay") == DateTime.Now.ToString("yyyyMMdd") ? PlayerPrefs.GetInt("RVShowCount") : 0; } }
+        internal int TodayRVCount { get { return PlayerPrefs.GetString("RVShowDay") == DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture) ? PlayerPrefs.GetInt("RVShowCount") : 0; } }
         /// <summary>
         /// Banner广告显示状态
         /// </summary>
@@ -164,7 +165,7 @@ namespace BrivaRix.NorteFen
                 callback(interstitialStatus);
                 // 回调后显示banner
                 if (this.IsBannerShow)
-                    AdsService.ShowBanner(BannerPosition.BOTTOM);
+                    AdsService.ShowBanner(this.BannerType);
             });
         }
         /// <summary>
@@ -182,12 +183,12 @@ namespace BrivaRix.NorteFen
                 {
                     this.lastRVOpenTime = DateTime.Now;
                     PlayerPrefs.SetInt("RVShowCount", this.TodayRVCount + 1);
-                    PlayerPrefs.SetString("RVShowDay", DateTime.Now.ToString("yyyyMMdd"));
+                    PlayerPrefs.SetString("RVShowDay", DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
                 }
                 callback(rewardVideoStatus);
                 // 回调后显示banner
                 if (this.IsBannerShow)
-                    AdsService.ShowBanner(BannerPosition.BOTTOM);
+                    AdsService.ShowBanner(this.BannerType);
             });
         }
     }

@@ -2,6 +2,7 @@ using BrivaRix.Common.Enum;
 using BrivaRix.Common.Interface;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace BrivaRix.NorteFen
@@ -51,7 +52,7 @@ namespace BrivaRix.NorteFen
 		{
 			// A reward is offered when none was claimed before or the last claim is at least 24
 			// hours old in UTC; otherwise null is returned.
-			if (lastDailyRewardDay == string.Empty || DateTime.Compare(DateTime.Parse(lastDailyRewardDay), DateTime.UtcNow.AddDays(-1)) <= 0)
+			if (lastDailyRewardDay == string.Empty || DateTime.Compare(DateTime.Parse(lastDailyRewardDay, CultureInfo.InvariantCulture), DateTime.UtcNow.AddDays(-1)) <= 0)
 			{
 				List<Dictionary<ItemIDType, int>> dailyRewardList = new List<Dictionary<ItemIDType, int>>();
 				for (int i = 0; i < REWARD_PACKAGE_COUNT; i++)
@@ -69,7 +70,7 @@ namespace BrivaRix.NorteFen
 		{
 			// The claim time is stored even for an empty package, so opening any package uses up
 			// the day.
-			lastDailyRewardDay = DateTime.UtcNow.ToString();
+			lastDailyRewardDay = DateTime.UtcNow.ToString(CultureInfo.InvariantCulture);
 			PlayerPrefs.SetString("DailyLastDT", lastDailyRewardDay);
 			if (dailyPackage != null && dailyPackage.Count > 0)
 			{

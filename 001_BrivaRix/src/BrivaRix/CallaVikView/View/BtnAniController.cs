@@ -135,6 +135,8 @@ namespace BrivaRix.CallaVikView.View
         {
             if (timer <= 0.0f)
             {
+                // A flash still running keeps its handle, so StopPlay can still stop it.
+                if (!isBtnAni)
                     cur = StartCoroutine(BtnLight());
                 timer = LIGHT_CD;
             }
@@ -262,8 +264,8 @@ namespace BrivaRix.CallaVikView.View
         }
     
         /// <summary>
-        /// Coroutines stop anyway on disable; isBtnAni stays true then until StopPlay or
-        /// PlayOneShot resets it.
+        /// Coroutines stop anyway on disable; the running flash is ended here as well, so the
+        /// next auto flash can start.
         /// </summary>
         public void OnDisable()
         {
@@ -271,6 +273,15 @@ namespace BrivaRix.CallaVikView.View
             {
                 StopCoroutine(cur);
             }
+            if (curEffect != null)
+            {
+                Destroy(curEffect.gameObject);
+            }
+            if (hidePoint != null)
+            {
+                hidePoint.gameObject.SetActive(true);
+            }
+            isBtnAni = false;
         }
 
         private void MoveToBefore()

@@ -78,6 +78,10 @@ namespace BrivaRix.CallaVikView.View
                 SetEffectState(show);
 
             }
+            else
+            {
+                SetEffectState(false);
+            }
         }
 
         /// <summary>

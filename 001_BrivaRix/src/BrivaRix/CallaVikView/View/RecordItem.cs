@@ -171,6 +171,7 @@ namespace BrivaRix.CallaVikView.View
         {
             gridData = null;
             blockBG.transform.SetParent(transform);
+            blockBG.gameObject.SetActive(true);
             BoundResourcesManager.PutObj(gameObject);
         }
     }
