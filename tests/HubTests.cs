@@ -17,7 +17,7 @@ public class HubTests
         string.Join(",", new[] { "SettingsBtn", "MapBtn", "HomeBtn", "ShopBtn", "RecommendBtn" }.Where(b => Support.Text("TopTipsUI(Clone)/" + b) != null || Support.Text("GoldObj/" + b) != null));
 
     [Fact]
-    public void J1_StartShowsPlayLabelGoldAndTopBar()
+    public void StartShowsPlayLabelGoldAndTopBar()
     {
         Support.Fresh();
         Support.Boot();
@@ -32,7 +32,7 @@ public class HubTests
     }
 
     [Fact]
-    public void J2_PrivacyOkAgreesKeepsItAndLoadsMainScene()
+    public void PrivacyOkAgreesKeepsItAndLoadsMainScene()
     {
         Support.Fresh();
         Support.Boot(false);
@@ -48,7 +48,7 @@ public class HubTests
     }
 
     [Fact]
-    public void J2_TermsOpensTheDetailWhichAgreesTheSameWay()
+    public void TermsOpensTheDetailWhichAgreesTheSameWay()
     {
         Support.Fresh();
         Support.Boot(false);
@@ -63,7 +63,7 @@ public class HubTests
     }
 
     [Fact]
-    public void J13_TopBarButtonsPerScreenAndUIType()
+    public void TopBarButtonsPerScreenAndUIType()
     {
         Support.Fresh();
         Support.Boot();
@@ -89,7 +89,7 @@ public class HubTests
     }
 
     [Fact]
-    public void J22_ParamsFollowBrivaRixConfig()
+    public void ParamsFollowBrivaRixConfig()
     {
         Support.Fresh();
         var appParams = new AppParamsController();
@@ -134,7 +134,7 @@ public class HubTests
     }
 
     [Fact]
-    public void J24_GameManagerSavesOnFocusLossAndQuit()
+    public void GameManagerSavesOnFocusLossAndQuit()
     {
         Support.Fresh();
         Support.Boot();

@@ -29,7 +29,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J14_DailyRewardOnceIn24Hours()
+    public void DailyRewardOnceIn24Hours()
     {
         Support.Fresh();
         Support.Boot();
@@ -70,7 +70,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J15_SpecialOfferUnpaidGrantsNothingApprovedGrantsCoinsAndAdRemoval()
+    public void SpecialOfferUnpaidGrantsNothingApprovedGrantsCoinsAndAdRemoval()
     {
         BootClaimed();
         Assert.True(GameViewController.Instance.SpecialRecommonUIHasOpen);
@@ -108,7 +108,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J16_ShopListsTheCatalogueAndBuys()
+    public void ShopListsTheCatalogueAndBuys()
     {
         BootClaimed();
         Assert.True(Support.Click("SpecialOfferUI/CloseBtn"));
@@ -126,7 +126,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J17_RestoreGrantsAdRemovalAndTheFlagButNoCoins()
+    public void RestoreGrantsAdRemovalAndTheFlagButNoCoins()
     {
         BootClaimed();
         IAPService.ApproveForTest("special_offer");
@@ -141,7 +141,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J18_FiveRemindersAt19OnDays1_3_6_10_15SwitchedInSettings()
+    public void FiveRemindersAt19OnDays1_3_6_10_15SwitchedInSettings()
     {
         BootClaimed();
         Assert.Equal("1 19:00,3 19:00,6 19:00,10 19:00,15 19:00", string.Join(",", LocalNotifyServices.Scheduled.Select(n => $"{n.DayCount} {n.Hour}:{n.Minute:00}")));
@@ -177,7 +177,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J19_OptOutTextColouredAndButtonsOpenTheWebView()
+    public void OptOutTextColouredAndButtonsOpenTheWebView()
     {
         BootClaimed();
         GameViewController.Instance.Show(nameof(OprStrpoUI));
@@ -193,7 +193,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J20_ChaptersListedAndAnUnlockedOnePlaysItsFurthestLevel()
+    public void ChaptersListedAndAnUnlockedOnePlaysItsFurthestLevel()
     {
         Support.Fresh();
         PlayerPrefs.SetString("DailyLastDT", DateTime.UtcNow.ToString());
@@ -213,7 +213,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J21_ConnectSignsInAddsTheRewardOnceAndHidesTheButton()
+    public void ConnectSignsInAddsTheRewardOnceAndHidesTheButton()
     {
         BootClaimed();
         Support.Run(1f);
@@ -227,7 +227,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J23_SettingsSwitchRestoreAndOptOut()
+    public void SettingsSwitchRestoreAndOptOut()
     {
         BootClaimed();
         Assert.True(Support.Click("SettingsBtn"));
@@ -244,7 +244,7 @@ public class OtherScreensTests
     }
 
     [Fact]
-    public void J9_BannerFromItsStartLevelInterstitialFromItsOwnAndNoneAfterAdRemoval()
+    public void BannerFromItsStartLevelInterstitialFromItsOwnAndNoneAfterAdRemoval()
     {
         BootClaimed();
         GameController game = Game();

@@ -49,7 +49,7 @@ public class PlayScreenTests
         EngineHost.Describe().Select(l => Regex.Match(l, @"^Canvas/(.*InputItem_\d+/Btn)/Letter: " + letter + "$")).First(m => m.Success).Groups[1].Value;
 
     [Fact]
-    public void J3_AFullRowIsJudged()
+    public void AFullRowIsJudged()
     {
         Play();
         Type("OC");
@@ -75,7 +75,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J4_TappingAFilledSlotTakesTheLettersBack()
+    public void TappingAFilledSlotTakesTheLettersBack()
     {
         Play();
         Type("AC");
@@ -86,7 +86,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J5_TheAnswerWinsAndNextOpensTheNextLevel()
+    public void TheAnswerWinsAndNextOpensTheNextLevel()
     {
         Play();
         Type("CAT");
@@ -105,7 +105,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J6_HintRevealsALetterForAnItemOrGold()
+    public void HintRevealsALetterForAnItemOrGold()
     {
         Play("C_Hint:1");
         Assert.True(Support.Click("HintBtn"));
@@ -135,7 +135,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J7_ShuffleMovesTheTiles()
+    public void ShuffleMovesTheTiles()
     {
         Play();
         Dictionary<string, Vector3> before = "OCERAT".ToDictionary(c => c.ToString(), c => ((RectTransform)Find(Tile(c))).anchoredPosition3D);
@@ -146,7 +146,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J8_TheVideoPaysItsReward()
+    public void TheVideoPaysItsReward()
     {
         Play();
         Assert.True(Support.Click("RVBtn"));
@@ -183,7 +183,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J12_ARecordLetterShowsTheTipOfItsState()
+    public void ARecordLetterShowsTheTipOfItsState()
     {
         Play();
         Type("ACT");
@@ -196,7 +196,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J25_InputIsRefusedWhilePausedLockedOrEnded()
+    public void InputIsRefusedWhilePausedLockedOrEnded()
     {
         Play();
         Assert.True(Support.Click("RVBtn"));
@@ -220,7 +220,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J10_ASaveMidLevelRestoresTheBoard()
+    public void ASaveMidLevelRestoresTheBoard()
     {
         Play();
         Type("RAT");
@@ -232,7 +232,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J11_TheGuideMovesOnWithThePlayersActions()
+    public void TheGuideMovesOnWithThePlayersActions()
     {
         Play();
         Assert.Equal("Tap a letter to put it in the answer.", Support.Text("GuideLayer/Talk"));
@@ -264,7 +264,7 @@ public class PlayScreenTests
     }
 
     [Fact]
-    public void J11_Level3MarksTheHintedTileAndTypesTheTip()
+    public void Level3MarksTheHintedTileAndTypesTheTip()
     {
         Support.Fresh();
         PlayerPrefs.SetInt("MaxLevelId", 3);
