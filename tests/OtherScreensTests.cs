@@ -180,9 +180,9 @@ public class OtherScreensTests
     public void OptOutTextColouredAndButtonsOpenTheWebView()
     {
         BootClaimed();
-        GameViewController.Instance.Show(nameof(OprStrpoUI));
+        GameViewController.Instance.Show(nameof(OptOutUI));
         Support.Run(0.5f);
-        string text = Support.Text("OprStrpoUI/TextMeshProUGUI");
+        string text = Support.Text("OptOutUI/TextMeshProUGUI");
         Assert.StartsWith("<color=#4A90E2>", text);
         Assert.Contains("<color=#F5A623>www.youradchoices.com</color>", text);
         Assert.True(Support.Click("YourAdChoicesBtn"));
@@ -240,7 +240,7 @@ public class OtherScreensTests
         Assert.Equal("Nothing was restored.", Support.Text("LoadingFailedObj/Label"));
         Assert.True(Support.Click("FailedOkBtn"));
         Assert.True(Support.Click("OptOutBtn"));
-        Assert.Contains("OprStrpoUI/NetWorkBtn", Support.Screen());
+        Assert.Contains("OptOutUI/NetWorkBtn", Support.Screen());
     }
 
     [Fact]

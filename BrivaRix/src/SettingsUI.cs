@@ -45,7 +45,7 @@ public class SettingsUI : UIWindowBase
         });
         OptOutBtn.onClick.AddListener(() => {
             AudioManager.Instance.PlayAudio("s_click");
-            GameViewController.Instance.Show(nameof(OprStrpoUI));
+            GameViewController.Instance.Show(nameof(OptOutUI));
         });
         CloseBtn.onClick.AddListener(() => {
             AudioManager.Instance.PlayAudio("s_click");

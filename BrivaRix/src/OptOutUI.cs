@@ -4,7 +4,7 @@ using BrivaRix.UIFramework;
 using TMPro;
 using BrivaRix.NorteFen.View;
 
-public class OprStrpoUI : UIWindowBase
+public class OptOutUI : UIWindowBase
 {
     [SerializeField]
     private Button ClostBtn;
