@@ -98,7 +98,7 @@ public class PlayViewController : MonoSingleton<PlayViewController>, IPlayViewCo
         //界面销毁
         if (wordBoundPlayViewController != null)
         {
-            wordBoundPlayViewController.MyDestory();
+            wordBoundPlayViewController.MyDestroy();
         }
 
         HiUIManager.Instance.Close(PlayUIWindowData);

@@ -195,7 +195,6 @@ namespace BrivaRix.CallaVikView.View
             // A missing effect is logged and yields null rather than throwing, unlike GetSprite.
             try
             {
-                GameObject temp = ResourceManager.EffectPool[particleName];
                 GameObject go = GameObject.Instantiate(ResourceManager.EffectPool[particleName]);
                 return go.transform;
             }

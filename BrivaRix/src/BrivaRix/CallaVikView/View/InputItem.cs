@@ -162,7 +162,7 @@ namespace BrivaRix.CallaVikView.View
         {
             if(rect != null)
             {
-                tween = rect.DOAnchorPos3D(pos, 0.5f);
+                tween = rect.DOAnchorPos3D(pos, WordBoundPlayViewController.SHUFFLE_MOVE_TIME);
             }
         }
 

@@ -111,26 +111,26 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         private void TapLetter()
         {
-            info = string.Format(BoundResourcesManager.GetText(TextContentType.GuideTip), viewCtrl.GetInputInfo().Letter.ToString());
+            info = string.Format(BoundResourcesManager.GetText(TextContentType.GuideTip), viewCtrl.GetInputInfo().Letter);
             if (index < info.Length)
             {
                 timer += Time.deltaTime;
                 if (timer > TimeCD)
                 {
                     index++;
-                    string info2 = string.Empty;
+                    string typed = string.Empty;
                     // The loop appends before checking, so index 1 shows two characters: positions
                     // 0 and 1.
                     for (int i = 0; i < info.Length; i++)
                     {
-                        info2 += info[i];
+                        typed += info[i];
                         if (index < i)
                         {
                             break;
                         }
                     }
 
-                    tipText.text = info2;
+                    tipText.text = typed;
 
                     timer = 0;
                 }
@@ -237,7 +237,7 @@ namespace BrivaRix.CallaVikView.View
         /// Reorders existing tiles by character ID to match the new order, then animates each to
         /// its new slot.
         /// </summary>
-        public void Shffle(List<GameGridInputData> datas)
+        public void Shuffle(List<GameGridInputData> datas)
         {
             //创建一个inputItems
             List<InputItem> newItem = new List<InputItem>();
@@ -309,9 +309,8 @@ namespace BrivaRix.CallaVikView.View
         {
             Vector3 pos = Vector3.zero;
             int[] indexs = GetIndex(index, max);
-            // The y spacing also uses the x gap constant; both are 16, so the result is the same.
             pos.x = GetPosition(indexs[0], indexs[1], GetSize(), COLUMN_SPACE_SIZE_X * GetScale());
-            pos.y = -GetPosition(indexs[2], indexs[3], GetSize(), COLUMN_SPACE_SIZE_X * GetScale());
+            pos.y = -GetPosition(indexs[2], indexs[3], GetSize(), COLUMN_SPACE_SIZE_Y * GetScale());
             return pos;
         }
 
@@ -323,8 +322,7 @@ namespace BrivaRix.CallaVikView.View
         {
             MaxCount = max <= 10 ? 5 : 6;
             int[] indexs = new int[4];
-            int row = 0;//总行数
-            row = (int)Mathf.Ceil(((float)max) / MaxCount);
+            int row = (int)Mathf.Ceil(max / MaxCount);//总行数
             Dictionary<int, int> datas = new Dictionary<int, int>();//具体每一行的个数
             int maxAll = max;
             // Splits tiles as evenly as possible, filling from the last row, so earlier rows never
@@ -379,10 +377,10 @@ namespace BrivaRix.CallaVikView.View
             else
             {
                 int realIndex = index + 1;
-                int index2 = (total + 1) / 2;
-                if (realIndex != index2)
+                int middle = (total + 1) / 2;
+                if (realIndex != middle)
                 {
-                    pos = (realIndex - index2) * (cellsize + space);
+                    pos = (realIndex - middle) * (cellsize + space);
                 }
                 else
                 {
@@ -413,7 +411,7 @@ namespace BrivaRix.CallaVikView.View
         {
             return GetScale() * COLUMN_SIZE;
         }
-        private float MaxCount = (float)COLUMN;
+        private float MaxCount = COLUMN;
         #endregion
     }
 }

@@ -100,12 +100,11 @@ namespace BrivaRix.CallaVikView.View
         private void SetLayout(GameInitLayoutData gameLayoutData)
         {
             PlaySound(GameSoundType.BG);
-            GameInitLayoutData uerData = gameLayoutData;
-            this.wordLength = uerData.WordLegth;
-            this.recordLength = uerData.RecordLegth;
-            this.inputDatas = uerData.GameInputDatas;
-            this.recordDatas = uerData.GameRecordDatas;
-            this.showDatas = uerData.GameShowDatas;
+            this.wordLength = gameLayoutData.WordLegth;
+            this.recordLength = gameLayoutData.RecordLegth;
+            this.inputDatas = gameLayoutData.GameInputDatas;
+            this.recordDatas = gameLayoutData.GameRecordDatas;
+            this.showDatas = gameLayoutData.GameShowDatas;
 
             SetSizeAndScale();
 
@@ -198,12 +197,11 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         private void Refresh(GameInitLayoutData gameLayoutData)
         {
-            GameInitLayoutData uerData = gameLayoutData;
-            this.wordLength = uerData.WordLegth;
-            this.recordLength = uerData.RecordLegth;
-            this.inputDatas = uerData.GameInputDatas;
-            this.recordDatas = uerData.GameRecordDatas;
-            this.showDatas = uerData.GameShowDatas;
+            this.wordLength = gameLayoutData.WordLegth;
+            this.recordLength = gameLayoutData.RecordLegth;
+            this.inputDatas = gameLayoutData.GameInputDatas;
+            this.recordDatas = gameLayoutData.GameRecordDatas;
+            this.showDatas = gameLayoutData.GameShowDatas;
             this.recordCtrl.Refresh(recordDatas, false);
             this.showCtrl.Refresh(showDatas, false);
             this.inputCtrl.Refresh(inputDatas);
@@ -270,11 +268,10 @@ namespace BrivaRix.CallaVikView.View
                 UseKey(curInputLetterKeyList, (UseKeyData data) =>
                 {
                     inputCtrl.Clean();
-                    UseKeyData uerData = data;
-                    recordDatas = uerData.RecordDatas;
-                    showDatas = uerData.GameShowDatas;
-                    inputDatas = uerData.GameInputDatas;
-                    switch (uerData.WordState)
+                    recordDatas = data.RecordDatas;
+                    showDatas = data.GameShowDatas;
+                    inputDatas = data.GameInputDatas;
+                    switch (data.WordState)
                     {
                         case WordState.Current:
                             Debug.Log("正确词");
@@ -286,7 +283,7 @@ namespace BrivaRix.CallaVikView.View
                             Debug.Log("额外词");
                             break;
                     }
-                    PlayCleanAni(index, uerData.GameShowDatas);
+                    PlayCleanAni(index, data.GameShowDatas);
                     SetAnimationLock(false);
                     playController.TryFinishShowGuide();
                 });
@@ -316,30 +313,29 @@ namespace BrivaRix.CallaVikView.View
 
         private IEnumerator DelayRefresh(UseKeyData data)
         {
-            UseKeyData uerData = data;
             // The previous records are kept before being overwritten so the Extra branch can still
             // show the last guess row.
             lastRecordDatas = recordDatas;
-            recordDatas = uerData.RecordDatas;
-            showDatas = uerData.GameShowDatas;
-            inputDatas = uerData.GameInputDatas;
+            recordDatas = data.RecordDatas;
+            showDatas = data.GameShowDatas;
+            inputDatas = data.GameInputDatas;
             playController.TryFinishInputGuide();
             // For any finished word the full guess is shown first and held for
             // WAITTING_ANSWER_TIME (0.5s) so the player sees the last letter before the result
             // animation.
-            if (uerData.WordState == WordState.Extra || uerData.WordState == WordState.Current || uerData.WordState == WordState.Wrong)
+            if (data.WordState == WordState.Extra || data.WordState == WordState.Current || data.WordState == WordState.Wrong)
             {
                 showCtrl.SetCurInput(data.GameLastShowDatas.Count);
                 showCtrl.Refresh(data.GameLastShowDatas, true);
                 yield return new WaitForSeconds(WAITTING_ANSWER_TIME);
             }
-            switch (uerData.WordState)
+            switch (data.WordState)
             {
                 // The Current branch does not release the animation lock; input stays blocked
                 // while the level ending runs.
                 case WordState.Current:
                     PlaySound(GameSoundType.Current);
-                    Current(uerData.GameLastShowDatas);
+                    Current(data.GameLastShowDatas);
                     break;
                 case WordState.Wrong:
                     wrongTipController.ShowWrongTip(BoundResourcesManager.GetText(TextContentType.WrongTipContent));
@@ -347,7 +343,7 @@ namespace BrivaRix.CallaVikView.View
                     // Input stays locked during the wrong animation; Wrong's timed refresh unlocks
                     // it and releases the animation lock after 1 second.
                     inputCtrl.IsLock(true);
-                    Wrong(uerData.GameLastShowDatas);
+                    Wrong(data.GameLastShowDatas);
                     break;
                 case WordState.Extra:
                     PlaySound(GameSoundType.Extra);
@@ -377,7 +373,7 @@ namespace BrivaRix.CallaVikView.View
             }
             // Only a completed word (correct, wrong or extra) resets the typed keys; an unfinished
             // word keeps building on them.
-            if (uerData.WordState != WordState.Unfinish)
+            if (data.WordState != WordState.Unfinish)
             {
                 curInputLetterKeyList.Clear();
             }
@@ -620,7 +616,7 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         public void InitAsync()
         {
-            MyDestory();
+            MyDestroy();
             shuffleCtrl.Init(this, playController);
             hintCtrl.Init(this, playController);
             rvCtrl.Init(this, playController);
@@ -647,7 +643,7 @@ namespace BrivaRix.CallaVikView.View
 
         public TopTipsUI ShowTopTipsUI(Transform parentTransform)
         {
-            GameObject go = UnityEngine.Object.Instantiate(ResourceManager.PrefabPool["TopTipsUI"]) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(ResourceManager.PrefabPool["TopTipsUI"]);
             go.transform.parent = parentTransform;
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
@@ -759,7 +755,7 @@ namespace BrivaRix.CallaVikView.View
             // The card flies for 0.6s from the hint button to the target slot; on arrival the slot
             // is revealed and the card's first child image is hidden, then the rest of the object
             // is destroyed 0.6s later.
-            hintTween = hintEffectTransform.DOMove(showCtrl.GetItemPosition(showID), 0.6f).OnComplete(() =>
+            hintTween = hintEffectTransform.DOMove(showCtrl.GetItemPosition(showID), HIT_MOVE_TIME).OnComplete(() =>
             {
                 showCtrl.Refresh(gameShowDatas, false);
                 hintEffectTransform.GetChild(0).GetComponent<Image>().enabled = false;
@@ -770,15 +766,14 @@ namespace BrivaRix.CallaVikView.View
 
         public IEnumerator WaitHintaniEnd(GameObject effectTransform)
         {
-            yield return new WaitForSeconds(0.6f);
+            yield return new WaitForSeconds(HIT_WAIT_TIME);
             Destroy(effectTransform.gameObject);
             hintEffectTransform = null;
         }
 
         public void PlayShuffleAni(ShuffleData data)
         {
-            ShuffleData uerData = data;
-            inputCtrl.Shffle(uerData.GameInputDatas);
+            inputCtrl.Shuffle(data.GameInputDatas);
         }
         #endregion
 
@@ -852,7 +847,7 @@ namespace BrivaRix.CallaVikView.View
             for (int i = 0; i < moveDownList.Count; i++)
             {
                 // Each widget's position, CanvasGroup and active state are captured before moving;
-                // RevertAnimation uses StartPosition and MyDestory uses State to undo the settle
+                // RevertAnimation uses StartPosition and MyDestroy uses State to undo the settle
                 // animation.
                 SettleAnimation settleAnimation = new SettleAnimation();
                 settleAnimation.RectTransform = moveDownList[i];
@@ -902,7 +897,7 @@ namespace BrivaRix.CallaVikView.View
                     for (int i = 0; i < downList.Count; i++)
                     {
                         downList[i].CanvasGroup.alpha = Mathf.Lerp(1, 0, timer / SETTLE_MOVE_TIME);
-                        downList[i].RectTransform.anchoredPosition3D = Vector3.Lerp(downList[i].StartPosition, downList[i].StartPosition + new Vector3(0, -150, 0), timer / SETTLE_MOVE_TIME);
+                        downList[i].RectTransform.anchoredPosition3D = Vector3.Lerp(downList[i].StartPosition, downList[i].StartPosition + new Vector3(0, -SETTLE_MOVE_SPEED, 0), timer / SETTLE_MOVE_TIME);
                     }
                 }
                 catch (Exception)
@@ -918,7 +913,7 @@ namespace BrivaRix.CallaVikView.View
                 }
             }
             // Widgets are put back at their recorded start positions and then hidden, so a later
-            // RevertAnimation or MyDestory can restore them without any leftover offset.
+            // RevertAnimation or MyDestroy can restore them without any leftover offset.
             for (int i = 0; i < upList.Count; i++)
             {
                 upList[i].RectTransform.anchoredPosition3D = upList[i].StartPosition;
@@ -1044,7 +1039,7 @@ namespace BrivaRix.CallaVikView.View
         /// Stops all running effects and restores each settle widget's active state from before the
         /// settle animation; safe to call again, since it runs on Closed and on every InitAsync.
         /// </summary>
-        public void MyDestory()
+        public void MyDestroy()
         {
             wrongTipController.EndGame();
             tipController.EndGame();
@@ -1073,7 +1068,7 @@ namespace BrivaRix.CallaVikView.View
         {
             // Progress is saved before teardown so the current state is persisted.
             playController.Save();
-            MyDestory();
+            MyDestroy();
             MonoSingleton<HiUIManager>.Instance.Close(PlayViewManager.GetGuideUIWindowData());
             base.Closed();
         }
