@@ -63,9 +63,9 @@ public class LevelShowController : Singleton<LevelShowController>  {
                     // gives levels 1 to 20, which is 20 ids. Text without '|' throws
                     // IndexOutOfRangeException, and text that is not a number throws
                     // FormatException. If min > max, the chapter gets no levels.
-                    string[] temp_1 = theInfo.config.LevelIdInfo.Split('|');
-                    int minId = System.Convert.ToInt32(temp_1[0]);
-                    int maxId = System.Convert.ToInt32(temp_1[1]);
+                    string[] parts = theInfo.config.LevelIdInfo.Split('|');
+                    int minId = System.Convert.ToInt32(parts[0]);
+                    int maxId = System.Convert.ToInt32(parts[1]);
                     for (int i = minId ; i <= maxId; i++)
                     {
                         int keyLevelId = i;
@@ -87,12 +87,12 @@ public class LevelShowController : Singleton<LevelShowController>  {
 
                     // BgEffect is split on '|'. Duplicates are dropped and first-seen order is
                     // kept.
-                    temp_1 = theInfo.config.BgEffect.Split('|');
-                    for (int i = 0; i < temp_1.Length; i++)
+                    parts = theInfo.config.BgEffect.Split('|');
+                    for (int i = 0; i < parts.Length; i++)
                     {
-                        if (!theInfo.EffectList.Contains(temp_1[i]))
+                        if (!theInfo.EffectList.Contains(parts[i]))
                         {
-                            theInfo.EffectList.Add(temp_1[i]);
+                            theInfo.EffectList.Add(parts[i]);
                         }
                     }
                     ChapterLibrary.Add(key, theInfo);

@@ -67,8 +67,7 @@ public class OptOutUI : UIWindowBase
     private string ColorToHex(Color32 color)
     {
         // Gives RRGGBB with alpha dropped. For example, (255,200,0) gives "FFC800".
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 
 }

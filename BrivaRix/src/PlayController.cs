@@ -55,7 +55,6 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 	private int maxLevelID;
 	private int lastCurLevel;
 	private int lastCurMaxLevel;
-	private static System.Action<HiStudioGames.Ads.InterstitialStatus> kl = null;
 	/// <summary>
 	 /// 构造器
 	/// </summary>
@@ -95,8 +94,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
             playSDK.Init(targetLevelId, maxLevelId);
         }
 
-        GameInitLayoutData gd= playSDK.GetWordMap();
-        return gd;
+        return playSDK.GetWordMap();
     }
 
 	public void Init(){
@@ -336,8 +334,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
     /// <returns></returns>
     public UseKeyData UseKey(List<int> keys)
     {
-        UseKeyData useKeyData = playSDK.UseKey(keys);
-        return useKeyData;
+        return playSDK.UseKey(keys);
     }
 
 
@@ -347,8 +344,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 	/// <returns></returns>
 	public GameInitLayoutData GetGameLayout()
 	{       
-		GameInitLayoutData gameInitData = playSDK.GetWordMap();
-		return gameInitData;
+		return playSDK.GetWordMap();
 	}
 
     /// <summary>
@@ -386,13 +382,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
    /// </summary>
    public GameHintData FreeHint()
     {
-
-        GameHintData hintData = new GameHintData();
-        hintData.IsSuc = false;
-
-        hintData = playSDK.Hint();                      
-
-        return hintData;
+        return playSDK.Hint();
     }
     /// <summary>
     /// 是否可以提示
@@ -498,7 +488,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
         gameController.LevelCompleted (CurrentLevelId);
 		yield return new WaitForSeconds (END_WAITTING_TIME);
 		playWin.SettleAnimation ();
-		yield return new WaitForSeconds (0.4f);
+		yield return new WaitForSeconds (BrivaRix.CallaVikView.View.WordBoundPlayViewController.SETTLE_MOVE_TIME);
 		yield return null;
 		yield return null;
       	gameController.ShowGameViewUI("LevelCompleteUI");
@@ -546,7 +536,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 
     public void TryFinishInputGuide()
     {
-        Singleton<GuideController>.Instance.FinishStepGuide(); ;
+        Singleton<GuideController>.Instance.FinishStepGuide();
     }
 
     public void TryFinishShowGuide()

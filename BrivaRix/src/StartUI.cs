@@ -313,7 +313,7 @@ public class StartUI : UIWindowBase
         }
 
 
-        currentUIData = (StartUIData)uiData;
+        currentUIData = data;
     }
 
     public override void ShowBanner(BannerType bannerType, float bannerHeight)

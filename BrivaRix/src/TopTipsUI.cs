@@ -306,7 +306,7 @@ public class TopTipsUI : MonoBehaviour
         }
         // The anchored position is reset to zero before the safe-area adjustment so repeated calls
         // do not compound.
-        gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(Vector3.zero.x, Vector3.zero.y);
+        gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         GameViewController.Instance.UISafeArea(transform);
     }
 
@@ -348,8 +348,8 @@ public class TopTipsUI : MonoBehaviour
             count += 0.1f;
             yield return new WaitForSeconds(0.025f);
             // Depends on the label holding a plain integer; any other text throws here.
-            int addd = (int)Mathf.Lerp(int.Parse(GoleCountTxt.text), GameViewController.Instance.GetItemDB()[ItemIDType.GOLD], count);
-            GoleCountTxt.text = addd.ToString();
+            int shown = (int)Mathf.Lerp(int.Parse(GoleCountTxt.text), GameViewController.Instance.GetItemDB()[ItemIDType.GOLD], count);
+            GoleCountTxt.text = shown.ToString();
         }
 
         // The final assignment sets the exact value, removing any gap left by integer truncation
@@ -368,10 +368,10 @@ public class TopTipsUI : MonoBehaviour
         yield return new WaitForSeconds(2.5f);
         float waittimer = 0.5f;
 
-        WaitForEndOfFrame tempReame = new WaitForEndOfFrame();
+        WaitForEndOfFrame endOfFrame = new WaitForEndOfFrame();
         while (true)
         {
-            yield return tempReame;
+            yield return endOfFrame;
             waittimer -= Time.deltaTime;
             // Alpha fades from 1 over 0.5 s until it goes under 0.05.
             MoveUpAnimationRenderGroup.alpha = Mathf.Lerp(0f, 1f, waittimer / 0.5f);
@@ -386,8 +386,8 @@ public class TopTipsUI : MonoBehaviour
         {
             count += 0.1f;
             yield return new WaitForSeconds(0.025f);
-            int addd = (int)Mathf.Lerp(int.Parse(GoleCountTxt.text), GameViewController.Instance.GetItemDB()[ItemIDType.GOLD], count);
-            GoleCountTxt.text = addd.ToString();
+            int shown = (int)Mathf.Lerp(int.Parse(GoleCountTxt.text), GameViewController.Instance.GetItemDB()[ItemIDType.GOLD], count);
+            GoleCountTxt.text = shown.ToString();
         }
 
         GoleCountTxt.text = GameViewController.Instance.GetItemDB()[ItemIDType.GOLD].ToString();

@@ -70,21 +70,21 @@ public class WaitUI : UIWindowBase
     /// </summary>
     public override void UIInit()
     {
-        Loading loding = LoadingObj.GetComponent<Loading>();
-        loding.SuccessAction = () =>
+        Loading loading = LoadingObj.GetComponent<Loading>();
+        loading.SuccessAction = () =>
         {
             LoadingObj.SetActive(false);
             LoadingFailedObj.SetActive(false);
             LoadingSuccessObj.SetActive(true);
         };
-        loding.FailAction = () =>
+        loading.FailAction = () =>
         {
             LoadingObj.SetActive(false);
             LoadingFailedObj.SetActive(true);
             LoadingSuccessObj.SetActive(false);
         };
         // Assigned for completeness; Loading never calls this action.
-        loding.NothingAction = () =>
+        loading.NothingAction = () =>
         {
             GameViewController.Instance.Close(nameof(WaitUI));
         };

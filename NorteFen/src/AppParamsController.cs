@@ -89,8 +89,7 @@ public sealed class AppParamsController
     /// <returns></returns>
     internal string GetGDPRPrivacyUrl()
     {
-        string strGDPRPrivacyURL=DataStorage.GetString(AppService.CATEG_APPPARAMS, "gdpr_privacy_url", string.Empty);
-        return strGDPRPrivacyURL;
+        return DataStorage.GetString(AppService.CATEG_APPPARAMS, "gdpr_privacy_url", string.Empty);
     }
 
     internal GameAdConfig GetGameAdConfig(List<GameAdConfig> adList, AdsType adsType)
@@ -129,9 +128,9 @@ public sealed class AppParamsController
                 string[] itemConfigArr = itemArr[i].Split('_');
                 GameItemConfig gameItemConfigItem = new GameItemConfig
                 {
-                    ItemIDType = (ItemIDType)int.Parse(itemConfigArr[0].ToString()),
-                    InitialCount = int.Parse(itemConfigArr[1].ToString()),
-                    initialParice = int.Parse(itemConfigArr[2].ToString())
+                    ItemIDType = (ItemIDType)int.Parse(itemConfigArr[0]),
+                    InitialCount = int.Parse(itemConfigArr[1]),
+                    initialParice = int.Parse(itemConfigArr[2])
                 };
                 gameItemConfigList.Add(gameItemConfigItem);
             }
@@ -154,9 +153,9 @@ public sealed class AppParamsController
                 string[] itemConfigArr = adArr[i].Split('_');
                 GameAdConfig adItem = new GameAdConfig
                 {
-                    AdsType = (AdsType)int.Parse(itemConfigArr[0].ToString()),
-                    StartLevelId = int.Parse(itemConfigArr[1].ToString()),
-                    Cd = int.Parse(itemConfigArr[2].ToString())
+                    AdsType = (AdsType)int.Parse(itemConfigArr[0]),
+                    StartLevelId = int.Parse(itemConfigArr[1]),
+                    Cd = int.Parse(itemConfigArr[2])
                 };
                 adConfigList.Add(adItem);
             }

@@ -59,10 +59,10 @@ namespace BrivaRix.NorteFen
                 {
                     // Total cost is unit price times count. For example, 30 × 3 = 90 gold. The
                     // gold check runs first, so UseItem cannot fail here.
-                    int consumConut = ItemCostDB[itemType] * count;
-                    if (ItemCount(ItemIDType.Gold) >= consumConut)
+                    int consumeCount = ItemCostDB[itemType] * count;
+                    if (ItemCount(ItemIDType.Gold) >= consumeCount)
                     {
-                        UseItem(ItemIDType.Gold, consumConut);
+                        UseItem(ItemIDType.Gold, consumeCount);
                         AddItem(itemType, count);
                         return true;
                     }

@@ -25,15 +25,15 @@ namespace BrivaRix.NorteFen
 			IAPItems = IAPService.GetIAPInfoResource();
 		}
 
-		public void Restore(Action<RestoreResult> callBack, Action<RestoreData> resotreCallBack)
+		public void Restore(Action<RestoreResult> callBack, Action<RestoreData> restoreCallBack)
 		{
 			// Only the restore-data callback is kept, and OnRestoreArrived delivers it; the result
 			// callback goes straight to the service.
-			this.callBack = resotreCallBack;
+			this.restoreCallBack = restoreCallBack;
 			IAPService.Restore(callBack);
 		}
 
-		private Action<RestoreData> callBack;
+		private Action<RestoreData> restoreCallBack;
 
 		public void Purchase(string IAPKey, Action<bool, string> callBack)
 		{
@@ -167,8 +167,7 @@ namespace BrivaRix.NorteFen
 					{
 						if (int.Parse(IAPItems[i].var_name.Split('_')[3]) > 0)
 						{
-							var tmp = CheckOnceIAPSaved(IAPItems[i].iap_key);
-							if (!tmp)
+							if (!CheckOnceIAPSaved(IAPItems[i].iap_key))
 							{
 								return IAPItems[i];
 							}
@@ -178,8 +177,7 @@ namespace BrivaRix.NorteFen
 					{
 						if (int.Parse(IAPItems[0].var_name.Split('_')[3]) > 0)
 						{
-							var tmp = CheckOnceIAPSaved(IAPItems[0].iap_key);
-							if (!tmp)
+							if (!CheckOnceIAPSaved(IAPItems[0].iap_key))
 							{
 								return IAPItems[0];
 							}
@@ -202,10 +200,10 @@ namespace BrivaRix.NorteFen
 			}
 			// The callback fires once and only while its target object still exists, then is
 			// cleared so a late restore cannot call it again.
-			if (callBack != null && callBack.Target != null)
+			if (restoreCallBack != null && restoreCallBack.Target != null)
 			{
-				callBack(restoreData);
-				callBack = null;
+				restoreCallBack(restoreData);
+				restoreCallBack = null;
 			}
 		}
 		#endregion

@@ -139,7 +139,6 @@ namespace BrivaRix.NorteFen
 
 		public void AddAllNotifications()
 		{
-			int numberOfPushDay = notificationNumbers;
 			string[] time = notificationTime.Trim().Split(':');
 			int hour = int.Parse(time[0]);
 			int minute = int.Parse(time[1]);
@@ -148,7 +147,7 @@ namespace BrivaRix.NorteFen
 			string action = notificationTitle;
 			string message = notificationMessage;
 			int dayCount = 0;
-			for (int i = 0; i < numberOfPushDay; i++)
+			for (int i = 0; i < notificationNumbers; i++)
 			{
 				// dayCount grows by 1, 2, 3 and so on, so reminders land 1, 3, 6, 10 and 15 days
 				// out at 19:00.

@@ -172,8 +172,7 @@ namespace BrivaRix.CallaVik.WordBound {
 
         public List<GameGridShowData> GetGameShowData()
         {
-            GameShowGridsData tempData = playTool.GameShowGridsData;
-            return tempData.ShowDatas;
+            return playTool.GameShowGridsData.ShowDatas;
         }
         #endregion
 
@@ -181,8 +180,7 @@ namespace BrivaRix.CallaVik.WordBound {
 
         public string GetSaveData()
         {
-            string tempData = playTool.GetSaveData();
-            return tempData;
+            return playTool.GetSaveData();
         }
 
         public string GetMaxSaveData()
