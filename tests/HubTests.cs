@@ -95,9 +95,9 @@ public class HubTests
         var appParams = new AppParamsController();
         appParams.Init();
         Assert.Equal(new[] { "BGM_Main", "Logo_Main", "Bg_Start", "STARTUI_PACKUI_LEVELUI" }, new[] { appParams.BgMusicKey, appParams.LogoKey, appParams.BgKey, appParams.GameUIType });
-        Assert.Equal(10, appParams.DailyAdRShowMaxLimite);
-        Assert.Equal(25, appParams.AdRewardGlodCount);
-        Assert.Equal("1_200_0|2_3_50|3_3_20|5_0_100|6_0_30", string.Join("|", appParams.GameItemConfigList.Select(t => $"{(int)t.ItemIDType}_{t.InitialCount}_{t.initialParice}")));
+        Assert.Equal(10, appParams.DailyAdRShowMaxLimit);
+        Assert.Equal(25, appParams.AdRewardGoldCount);
+        Assert.Equal("1_200_0|2_3_50|3_3_20|5_0_100|6_0_30", string.Join("|", appParams.GameItemConfigList.Select(t => $"{(int)t.ItemIDType}_{t.InitialCount}_{t.initialPrice}")));
         Assert.Equal("0_2_0|1_3_0|2_1_0", string.Join("|", appParams.GameAdConfigList.Select(t => $"{(int)t.AdsType}_{t.StartLevelId}_{t.Cd}")));
 
         Support.Param("BrivaRix_Config", " ");
@@ -107,7 +107,7 @@ public class HubTests
         Assert.Null(appParams.GameUIType);
         Assert.Null(appParams.GameItemConfigList);
         Assert.Null(appParams.GameAdConfigList);
-        Assert.Equal(0, appParams.AdRewardGlodCount);
+        Assert.Equal(0, appParams.AdRewardGoldCount);
     }
 
     [Fact]

@@ -31,7 +31,7 @@ public class WordRulesTests
 
     static string Row(GameRecordData row)
     {
-        return string.Join(" ", row.GridDatas.Select(g => g.GameCharData.Letter + ":" + g.GirdState));
+        return string.Join(" ", row.GridDatas.Select(g => g.GameCharData.Letter + ":" + g.GridState));
     }
 
     [Fact]

@@ -41,7 +41,7 @@ public class DailyRewardSelectUI : UIWindowBase
         AudioManager.Instance.PlayAudio("s_click");
         GameViewController.Instance.OpenRewardPackage(package);
         if (TopTipsUI.Instance != null)
-            TopTipsUI.Instance.RefreshGlod();
+            TopTipsUI.Instance.RefreshGold();
         GameViewController.Instance.Close(nameof(DailyRewardSelectUI));
     }
 }

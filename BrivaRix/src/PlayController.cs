@@ -17,7 +17,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
 	/// <summary>
 	/// 结束等待时间
 	/// </summary>
-	public const float END_WAITTING_TIME = 1.5f;
+	public const float END_WAITING_TIME = 1.5f;
 	/// <summary>
 	/// Makes the SDK config and guide loading in Init() run only once per instance. LoadLevel calls
 	/// Init() again on every level.
@@ -486,7 +486,7 @@ public partial class PlayController : IWordBound2UIController,IPlayController
         // The level is marked complete right away. The settle animation starts 1.5 s later, and
         // LevelCompleteUI opens about 0.4 s and two frames after that.
         gameController.LevelCompleted (CurrentLevelId);
-		yield return new WaitForSeconds (END_WAITTING_TIME);
+		yield return new WaitForSeconds (END_WAITING_TIME);
 		playWin.SettleAnimation ();
 		yield return new WaitForSeconds (BrivaRix.CallaVikView.View.WordBoundPlayViewController.SETTLE_MOVE_TIME);
 		yield return null;

@@ -106,7 +106,7 @@ public class TopTipsUI : MonoBehaviour
     /// <summary>
     /// 是否屏蔽按钮
     /// </summary>
-    private bool isShiledButton = false;
+    private bool isShieldButton = false;
 
     public class TopTipsUIData
     {
@@ -136,7 +136,7 @@ public class TopTipsUI : MonoBehaviour
         {
             RecommendBtn.onClick.AddListener(() => {
                 // While shielded, every toolbar button ignores clicks, including the click sound.
-                if(isShiledButton)
+                if(isShieldButton)
                 {
                     return;
                 }
@@ -148,7 +148,7 @@ public class TopTipsUI : MonoBehaviour
         if (SettingsBtn != null)
         {
             SettingsBtn.onClick.AddListener(() => {
-                if (isShiledButton)
+                if (isShieldButton)
                 {
                     return;
                 }
@@ -160,7 +160,7 @@ public class TopTipsUI : MonoBehaviour
         if (ShopBtn != null)
         {
             ShopBtn.onClick.AddListener(() => {
-                if (isShiledButton)
+                if (isShieldButton)
                 {
                     return;
                 }
@@ -172,7 +172,7 @@ public class TopTipsUI : MonoBehaviour
         if (MapBtn != null)
         {
             MapBtn.onClick.AddListener(() => {
-                if (isShiledButton)
+                if (isShieldButton)
                 {
                     return;
                 }
@@ -189,7 +189,7 @@ public class TopTipsUI : MonoBehaviour
         if (HomeBtn != null)
         {
             HomeBtn.onClick.AddListener(() => {
-                if (isShiledButton)
+                if (isShieldButton)
                 {
                     return;
                 }
@@ -279,7 +279,7 @@ public class TopTipsUI : MonoBehaviour
         }
 
         SetCurrentLevelId(GameViewController.Instance.GetCurrentLevelId());
-        SetGoleCount(GameViewController.Instance.GetItemDB()[ItemIDType.GOLD]);
+        SetGoldCount(GameViewController.Instance.GetItemDB()[ItemIDType.GOLD]);
 
         if (data != null)
         {
@@ -316,14 +316,14 @@ public class TopTipsUI : MonoBehaviour
             CurrentLevelTxt.text = string.Format(ResourceManager.TextDataPool["StartUI_LevelText"].Value, levelId.ToString());
     }
     
-    public void SetGoleCount(int GoldCount)
+    public void SetGoldCount(int GoldCount)
     {
         if(GoleCountTxt != null)
             GoleCountTxt.text = GoldCount.ToString();
 
     }
 
-    public void RefreshGlod()
+    public void RefreshGold()
     {
         StartCoroutine(PlayAnimation());
     }
@@ -401,8 +401,8 @@ public class TopTipsUI : MonoBehaviour
     }
 
 
-    public void ShiledButtonClick(bool isOpen)
+    public void ShieldButtonClick(bool isOpen)
     {
-        this.isShiledButton = isOpen;
+        this.isShieldButton = isOpen;
     }
 }

@@ -43,11 +43,11 @@ public sealed class AppParamsController
     /// <summary>
     /// 看广告奖励多少金币
     /// </summary>
-    public int AdRewardGlodCount { get; private set; }
+    public int AdRewardGoldCount { get; private set; }
     /// <summary>
     /// 每日看广告上限
     /// </summary>
-    public int DailyAdRShowMaxLimite { get; private set; }
+    public int DailyAdRShowMaxLimit { get; private set; }
     /// <summary>
     /// 各广告参数
     /// </summary>
@@ -74,8 +74,8 @@ public sealed class AppParamsController
             LogoKey = gameConfigArr[1];
             BgKey = gameConfigArr[2];
             GameUIType = gameConfigArr[3];
-            DailyAdRShowMaxLimite = int.Parse(gameConfigArr[4]);
-            AdRewardGlodCount = int.Parse(gameConfigArr[5]);
+            DailyAdRShowMaxLimit = int.Parse(gameConfigArr[4]);
+            AdRewardGoldCount = int.Parse(gameConfigArr[5]);
             GameItemConfigList = GetItemConfig(gameConfigArr[6]);
             GameAdConfigList = GetAdConfig(gameConfigArr[7]);
             GameOpenItemConfigString = gameConfigArr[8];
@@ -108,7 +108,7 @@ public sealed class AppParamsController
             // A missing item logs an error and the method returns 0. A null or empty list returns
             // 0 without logging.
             GameItemConfig item = itemList.Find((t) => { return t.ItemIDType == itemIDType; });
-            if (item != null) return item.initialParice;
+            if (item != null) return item.initialPrice;
             Debug.LogError("动态参数中缺少道具：" + itemIDType);
         }
         return 0;
@@ -130,7 +130,7 @@ public sealed class AppParamsController
                 {
                     ItemIDType = (ItemIDType)int.Parse(itemConfigArr[0]),
                     InitialCount = int.Parse(itemConfigArr[1]),
-                    initialParice = int.Parse(itemConfigArr[2])
+                    initialPrice = int.Parse(itemConfigArr[2])
                 };
                 gameItemConfigList.Add(gameItemConfigItem);
             }
@@ -181,6 +181,6 @@ public sealed class AppParamsController
     {
         public ItemIDType ItemIDType;
         public int InitialCount;
-        public int initialParice;
+        public int initialPrice;
     }
 }

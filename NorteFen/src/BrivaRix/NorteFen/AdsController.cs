@@ -19,7 +19,7 @@ namespace BrivaRix.NorteFen
         /// </summary>
         private DateTime lastRVOpenTime;
         private DateTime lastStaticOpenTime;
-        private DateTime lastBannerHidenTime;
+        private DateTime lastBannerHiddenTime;
 
         private int initRVCD;
         private int initStaticCD;
@@ -36,7 +36,7 @@ namespace BrivaRix.NorteFen
         /// <summary>
         /// Banner广告冷却时间
         /// </summary>
-        internal int BannerCD { get { return (int)(this.initBannerCD - Math.Ceiling((DateTime.Now - lastBannerHidenTime).TotalSeconds)); } }
+        internal int BannerCD { get { return (int)(this.initBannerCD - Math.Ceiling((DateTime.Now - lastBannerHiddenTime).TotalSeconds)); } }
         /// <summary>
         /// 今天已看完的视频广告次数
         /// </summary>
@@ -68,7 +68,7 @@ namespace BrivaRix.NorteFen
             // Setting all three to now makes every cooldown start counting at Init, so no ad of
             // any kind passes its cooldown check right after launch.
             lastStaticOpenTime = DateTime.Now;
-            lastBannerHidenTime = DateTime.Now;
+            lastBannerHiddenTime = DateTime.Now;
             lastRVOpenTime = DateTime.Now;
             AdsService.Init(adClient);
         }
@@ -102,7 +102,7 @@ namespace BrivaRix.NorteFen
                 // players can still watch rewarded videos. The SDK must also report one as loaded.
                 if (AdsService.IsRewardVideoAvailable()
                     && this.RewardVideoCD <= 0
-                    && this.TodayRVCount < this.gameController.AppParamsController.DailyAdRShowMaxLimite
+                    && this.TodayRVCount < this.gameController.AppParamsController.DailyAdRShowMaxLimit
                     && this.gameController.GetAdConfig(AdsType.Reward).StartLevelId <= this.gameController.MaxLevelId)
                     return true;
                 else
@@ -143,7 +143,7 @@ namespace BrivaRix.NorteFen
         {
             this.IsBannerShow = false;
             // The hide time is recorded for BannerCD.
-            this.lastBannerHidenTime = DateTime.Now;
+            this.lastBannerHiddenTime = DateTime.Now;
             AdsService.HideBanner();
         }
 

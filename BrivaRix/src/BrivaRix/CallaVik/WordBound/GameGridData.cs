@@ -24,7 +24,7 @@ namespace BrivaRix.CallaVik.WordBound {
     public class GameGridRecordData {
         public int RecordGridID { get; set; }
         public GameCharData GameCharData { get; set; }
-        public RecordState GirdState { get; set; }
+        public RecordState GridState { get; set; }
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace BrivaRix.CallaVik.WordBound {
         /// The record panel shows as many rows as the word has letters (the view compares the record
         /// count with the word length).
         /// </summary>
-        public int RecordLegth { get { return WordLength; } }
+        public int RecordLength { get { return WordLength; } }
         private bool isFinish = false;
 
         public PlayController(int levelId) {
@@ -160,12 +160,12 @@ namespace BrivaRix.CallaVik.WordBound {
                 grid.GameCharData = chars[i];
                 char letter = chars[i].Letter;
                 if (letter == answer[i]) {
-                    grid.GirdState = RecordState.RIGHT;
+                    grid.GridState = RecordState.RIGHT;
                 } else if (left.ContainsKey(letter) && left[letter] > 0) {
-                    grid.GirdState = RecordState.WRONG_POS;
+                    grid.GridState = RecordState.WRONG_POS;
                     left[letter]--;
                 } else {
-                    grid.GirdState = RecordState.WRONG;
+                    grid.GridState = RecordState.WRONG;
                 }
                 if (answer.IndexOf(letter) < 0) {
                     GameInputGridsData.InputsDatas.Find(t => t.GameCharData.Letter == letter).State = InputState.NOT_USE;

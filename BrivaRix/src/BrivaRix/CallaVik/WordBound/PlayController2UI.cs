@@ -85,12 +85,12 @@ namespace BrivaRix.CallaVik.WordBound {
         public GameInitLayoutData GetWordMap() {
             
                 GameInitLayoutData data = new GameInitLayoutData();
-                // Only Extra-state records are passed on, capped at RecordLegth.
-                data.GameRecordDatas = this.GetExtraRecord(playTool.GameRecordData.RecordData, playTool.RecordLegth);
+                // Only Extra-state records are passed on, capped at RecordLength.
+                data.GameRecordDatas = this.GetExtraRecord(playTool.GameRecordData.RecordData, playTool.RecordLength);
                 data.GameInputDatas = playTool.GameInputGridsData.InputsDatas;
                 data.GameShowDatas = playTool.GameShowGridsData.ShowDatas;
-                data.RecordLegth = playTool.RecordLegth;
-                data.WordLegth = playTool.WordLength;
+                data.RecordLength = playTool.RecordLength;
+                data.WordLength = playTool.WordLength;
             return data;
         }
 
@@ -111,7 +111,7 @@ namespace BrivaRix.CallaVik.WordBound {
             UseKeyData useKeyData = new UseKeyData();
            
                 useKeyData.WordState = playTool.TryKey(letterKeyList);
-                useKeyData.RecordDatas = this.GetExtraRecord(playTool.GameRecordData.RecordData, playTool.RecordLegth);
+                useKeyData.RecordDatas = this.GetExtraRecord(playTool.GameRecordData.RecordData, playTool.RecordLength);
                 useKeyData.GameInputDatas = playTool.GameInputGridsData.InputsDatas;
                 useKeyData.GameShowDatas = playTool.GameShowGridsData.ShowDatas;
                 useKeyData.GameLastShowDatas = playTool.GetLastShowData;

@@ -7,8 +7,8 @@ namespace BrivaRix.CallaVik.WordBound {
         public List<GameRecordData> GameRecordDatas { get; set; }
         public List<GameGridInputData> GameInputDatas { get; set; }
         public List<GameGridShowData> GameShowDatas { get; set; }
-        public int RecordLegth { get; set; }
-        public int WordLegth { get; set; }
+        public int RecordLength { get; set; }
+        public int WordLength { get; set; }
     }
 
     /// <summary>

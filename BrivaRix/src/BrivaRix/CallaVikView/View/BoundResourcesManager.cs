@@ -292,7 +292,7 @@ namespace BrivaRix.CallaVikView.View
         /// 背景图获取
         /// </summary>
         /// <returns></returns>
-        public static Sprite GetBackgroundSpirte()
+        public static Sprite GetBackgroundSprite()
         {
             Sprite sprite = null;
 

@@ -36,7 +36,7 @@ namespace BrivaRix.CallaVikView.View
         public void Init(WordBoundPlayViewController wordBoundPlayViewController, IWordBound2UIController playController)
         {
             this.playController = playController;
-            btnCtrl.SetCanvasLayer(wordBoundPlayViewController.GetEffectCanvansLayer());
+            btnCtrl.SetCanvasLayer(wordBoundPlayViewController.GetEffectCanvasLayer());
             image.sprite = BoundResourcesManager.GetSprite(SpriteType.Hint);
             this.wordBoundPlayViewController = wordBoundPlayViewController;
             Refresh();

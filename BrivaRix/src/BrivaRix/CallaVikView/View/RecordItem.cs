@@ -65,7 +65,7 @@ namespace BrivaRix.CallaVikView.View
                 gameObject.name = string.Format(RECORD_ITEM_NAME, data.RecordGridID);
                 gameObject.SetActive(true);
                 txt.text = GameUtil.GetChar(data.GameCharData.LetterID).ToString();
-                switch (data.GirdState)
+                switch (data.GridState)
                 {
                     case RecordState.RIGHT:
                         image.sprite = cur;
@@ -95,7 +95,7 @@ namespace BrivaRix.CallaVikView.View
             if (gridData != null)
             {
                 TextData textData = null;
-                switch (gridData.GirdState)
+                switch (gridData.GridState)
                 {
                     case RecordState.RIGHT:
                         textData = BoundResourcesManager.GetTextData(TextContentType.RecordRight);
@@ -131,7 +131,7 @@ namespace BrivaRix.CallaVikView.View
             viewCtrl.FinishRecordGuide();
             if (gridData != null)
             {
-                viewCtrl.ShowTip(tipPoint.position, gridData.GirdState);
+                viewCtrl.ShowTip(tipPoint.position, gridData.GridState);
             }
         }
 

@@ -15,7 +15,7 @@ namespace BrivaRix.CallaVikView.View
 {
     public class WordBoundPlayViewController : BrivaRix.UIFramework.UIWindowBase
     {
-        public const float WAITTING_ANSWER_TIME = 0.5f;
+        public const float WAITING_ANSWER_TIME = 0.5f;
         public const int CLEAN_NUM = 1000;
         public const float RECORD_MOVE_TIME = 0.2f;
         public const float SHUFFLE_MOVE_TIME = 0.5f;
@@ -100,8 +100,8 @@ namespace BrivaRix.CallaVikView.View
         private void SetLayout(GameInitLayoutData gameLayoutData)
         {
             PlaySound(GameSoundType.BG);
-            this.wordLength = gameLayoutData.WordLegth;
-            this.recordLength = gameLayoutData.RecordLegth;
+            this.wordLength = gameLayoutData.WordLength;
+            this.recordLength = gameLayoutData.RecordLength;
             this.inputDatas = gameLayoutData.GameInputDatas;
             this.recordDatas = gameLayoutData.GameRecordDatas;
             this.showDatas = gameLayoutData.GameShowDatas;
@@ -197,8 +197,8 @@ namespace BrivaRix.CallaVikView.View
         /// </summary>
         private void Refresh(GameInitLayoutData gameLayoutData)
         {
-            this.wordLength = gameLayoutData.WordLegth;
-            this.recordLength = gameLayoutData.RecordLegth;
+            this.wordLength = gameLayoutData.WordLength;
+            this.recordLength = gameLayoutData.RecordLength;
             this.inputDatas = gameLayoutData.GameInputDatas;
             this.recordDatas = gameLayoutData.GameRecordDatas;
             this.showDatas = gameLayoutData.GameShowDatas;
@@ -236,17 +236,17 @@ namespace BrivaRix.CallaVikView.View
         /// Sorting offsets above the main canvas: background effects +5, game canvas +10, hint
         /// effect +15, top canvas +65. Each layer draws above the ones with a lower offset.
         /// </summary>
-        public int GetEffectCanvansLayer()
+        public int GetEffectCanvasLayer()
         {
             return canvas.sortingOrder + 15;
         }
 
-        public int GetBackGroundEffectCanvansLayer()
+        public int GetBackGroundEffectCanvasLayer()
         {
             return canvas.sortingOrder + 5;
         }
 
-        public int GetGameCanvansLayer()
+        public int GetGameCanvasLayer()
         {
             return canvas.sortingOrder + 10;
         }
@@ -321,13 +321,13 @@ namespace BrivaRix.CallaVikView.View
             inputDatas = data.GameInputDatas;
             playController.TryFinishInputGuide();
             // For any finished word the full guess is shown first and held for
-            // WAITTING_ANSWER_TIME (0.5s) so the player sees the last letter before the result
+            // WAITING_ANSWER_TIME (0.5s) so the player sees the last letter before the result
             // animation.
             if (data.WordState == WordState.Extra || data.WordState == WordState.Current || data.WordState == WordState.Wrong)
             {
                 showCtrl.SetCurInput(data.GameLastShowDatas.Count);
                 showCtrl.Refresh(data.GameLastShowDatas, true);
-                yield return new WaitForSeconds(WAITTING_ANSWER_TIME);
+                yield return new WaitForSeconds(WAITING_ANSWER_TIME);
             }
             switch (data.WordState)
             {
@@ -500,13 +500,13 @@ namespace BrivaRix.CallaVikView.View
                     {
                         // Top-bar buttons are blocked while the hint flies. FinishHint unblocks
                         // them and releases this lock after HIT_WAIT_TIME (0.6s).
-                        topTipsUI.ShiledButtonClick(true);
+                        topTipsUI.ShieldButtonClick(true);
                         PlaySound(GameSoundType.Hint);
                         SetAnimationLock(true);
                         this.Hint(gameHintData);
                         StartCoroutine(this.FinishHint());
                         hintCtrl.Refresh();
-                        topTipsUI.SetGoleCount(playController.Coin);
+                        topTipsUI.SetGoldCount(playController.Coin);
                     }
                     else
                     {
@@ -537,7 +537,7 @@ namespace BrivaRix.CallaVikView.View
             // arrive.
             MonoSingleton<FlyCoinController>.Instance.FlyCoin(rvCtrl.transform, topTipsUI.GoldTransform, 5, () =>
              {
-                 topTipsUI.SetGoleCount(playController.Coin);
+                 topTipsUI.SetGoldCount(playController.Coin);
              });
         }
 
@@ -553,7 +553,7 @@ namespace BrivaRix.CallaVikView.View
 
                     SetAnimationLock(false);
                     rvCtrl.Refresh();
-                    topTipsUI.SetGoleCount(playController.Coin);
+                    topTipsUI.SetGoldCount(playController.Coin);
                 });
             }
         }
@@ -573,7 +573,7 @@ namespace BrivaRix.CallaVikView.View
                     PlayShuffleAni(shuffleData);
                     StartCoroutine(this.FinishShuffle());
                     shuffleCtrl.Refresh();
-                    topTipsUI.SetGoleCount(playController.Coin);
+                    topTipsUI.SetGoldCount(playController.Coin);
                 }
                 else
                 {
@@ -594,7 +594,7 @@ namespace BrivaRix.CallaVikView.View
         private IEnumerator FinishHint()
         {
             yield return new WaitForSeconds(HIT_WAIT_TIME);
-            topTipsUI.ShiledButtonClick(false);
+            topTipsUI.ShieldButtonClick(false);
             this.SetAnimationLock(false);
         }
 
@@ -634,11 +634,11 @@ namespace BrivaRix.CallaVikView.View
             {
                 topTipsUI = ShowTopTipsUI(topTipsUIPoint);
             }
-            topTipsUI.ShiledButtonClick(false);
+            topTipsUI.ShieldButtonClick(false);
             SetEndGameState(false);
             topTipsUI.InitUI(TopTipsUI.TopTipUIType.LevelUI);
-            gameCanvas.sortingOrder = GetGameCanvansLayer();
-            mostCanvas.sortingOrder = GetMostCanvansLayer();
+            gameCanvas.sortingOrder = GetGameCanvasLayer();
+            mostCanvas.sortingOrder = GetMostCanvasLayer();
         }
 
         public TopTipsUI ShowTopTipsUI(Transform parentTransform)
@@ -662,7 +662,7 @@ namespace BrivaRix.CallaVikView.View
         private void InitBackgroundAndEffect()
         {
             //background
-            backgroundImage.sprite = BoundResourcesManager.GetBackgroundSpirte();
+            backgroundImage.sprite = BoundResourcesManager.GetBackgroundSprite();
 
             //effect
             if (effect != null && effect.gameObject != null)
@@ -679,7 +679,7 @@ namespace BrivaRix.CallaVikView.View
                 ParticleLayerSet set = effect.GetComponent<ParticleLayerSet>();
                 if (set != null)
                 {
-                    set.TargetLayer = GetBackGroundEffectCanvansLayer();
+                    set.TargetLayer = GetBackGroundEffectCanvasLayer();
                     set.SetTargetLowLayer();
                 }
  
@@ -745,7 +745,7 @@ namespace BrivaRix.CallaVikView.View
             hintEffectTransform = BoundResourcesManager.GetParticle(ParticleType.HintAni);
             ComponentBindTool tool = hintEffectTransform.GetComponent<ComponentBindTool>();
             ParticleLayerSet set = hintEffectTransform.GetComponent<ParticleLayerSet>();
-            set.TargetLayer = GetEffectCanvansLayer();
+            set.TargetLayer = GetEffectCanvasLayer();
             set.SetTargetLowLayer();
             tool.GetImage("CardBackgound").sprite = BoundResourcesManager.GetSprite(SpriteType.RecordLetterCorrectBG);
             hintEffectTransform.SetParent(bannerMove.transform);
@@ -989,7 +989,7 @@ namespace BrivaRix.CallaVikView.View
             boundUIData.WrongTipContent = BoundResourcesManager.GetText(TextContentType.WrongTipContent);
         }
 
-        public void DataChanaged(BoundUIData uiData)
+        public void DataChanged(BoundUIData uiData)
         {
         }
 
@@ -997,7 +997,7 @@ namespace BrivaRix.CallaVikView.View
         {
             base.UIInit(data);
             global::MonoSingleton<global::PlayViewController>.Instance.Register(this);
-            mostCanvas.sortingOrder = GetMostCanvansLayer();
+            mostCanvas.sortingOrder = GetMostCanvasLayer();
         }
 
         /// <summary>
@@ -1080,16 +1080,16 @@ namespace BrivaRix.CallaVikView.View
         public void EndGame()
         {
             SetEndGameState(true);
-            topTipsUI.ShiledButtonClick(true);
+            topTipsUI.ShieldButtonClick(true);
         }
 
         public override void UIInit()
         {
             base.UIInit();
-            mostCanvas.sortingOrder = GetMostCanvansLayer();
+            mostCanvas.sortingOrder = GetMostCanvasLayer();
         }
 
-        public int GetMostCanvansLayer()
+        public int GetMostCanvasLayer()
         {
             return canvas.sortingOrder + 65;
         }

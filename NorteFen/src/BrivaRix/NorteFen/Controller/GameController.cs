@@ -52,7 +52,7 @@ namespace BrivaRix.NorteFen.Controller
 				foreach (AppParamsController.GameItemConfig item in AppParamsController.GameItemConfigList)
 				{
 					itemDB[item.ItemIDType] = item.InitialCount;
-					itemCostDB[item.ItemIDType] = item.initialParice;
+					itemCostDB[item.ItemIDType] = item.initialPrice;
 				}
 			}
 			if (PlayerPrefs.HasKey(ITEM_DB_KEY))
@@ -199,7 +199,7 @@ namespace BrivaRix.NorteFen.Controller
 
 		public float BannerHeight { get { return AdsService.BannerHeight; } }
 
-		public int GetRewardAdRewardCount { get { return AppParamsController.AdRewardGlodCount; } }
+		public int GetRewardAdRewardCount { get { return AppParamsController.AdRewardGoldCount; } }
 
 		public BannerPosition BannerType { get { return adsController.BannerType; } }
 

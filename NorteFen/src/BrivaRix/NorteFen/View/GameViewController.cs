@@ -169,7 +169,7 @@ namespace BrivaRix.NorteFen.View
 			gameController.IAPController.Purchase(iapKey, (isSuccess, key) =>
 			{
 				if (isSuccess && TopTipsUI.Instance != null)
-					TopTipsUI.Instance.RefreshGlod();
+					TopTipsUI.Instance.RefreshGold();
 				callBack(isSuccess, key);
 			});
 		}
@@ -200,7 +200,7 @@ namespace BrivaRix.NorteFen.View
 				{
 					gameController.AddItem(ItemIDType.GOLD, GetStartUIData().FBConnectReward, GTAGoldGetType.TYPE_OTHER);
 					if (TopTipsUI.Instance != null)
-						TopTipsUI.Instance.RefreshGlod();
+						TopTipsUI.Instance.RefreshGold();
 				}
 				callBack(isSuccess);
 			});
