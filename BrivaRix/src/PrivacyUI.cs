@@ -21,8 +21,8 @@ public class PrivacyUI : MonoBehaviour
         Btn_Terms.onClick.AddListener(() =>
         {
             //引入UIPrivacyDetail画布
-            GameObject prefab_UIGameMenu = Resources.Load<GameObject>($"UIPrefabs/GameLoad/UIPricayDetail");
-            GameObject.Instantiate(prefab_UIGameMenu, GameObject.Find("Canvas").transform);
+            GameObject prefab_UIPrivacyDetail = Resources.Load<GameObject>($"UIPrefabs/GameLoad/UIPricayDetail");
+            GameObject.Instantiate(prefab_UIPrivacyDetail, GameObject.Find("Canvas").transform);
             AudioManager.Instance.PlayAudio("s_click");
             Destroy(this.gameObject);
         });
