@@ -73,7 +73,7 @@ public class OtherScreensTests
     public void SpecialOfferUnpaidGrantsNothingApprovedGrantsCoinsAndAdRemoval()
     {
         BootClaimed();
-        Assert.True(GameViewController.Instance.SpecialRecommonUIHasOpen);
+        Assert.True(GameViewController.Instance.SpecialRecommendUIHasOpen);
         Assert.True(Support.Click("SpecialOfferUI/CloseBtn"));
         Assert.True(Support.Click("BuyBoxBg"));
         Assert.Equal("1000 coins + no ads", Support.Text("SpecialOfferUI/ContentText"));

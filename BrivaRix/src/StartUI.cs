@@ -360,7 +360,7 @@ public class StartUI : UIWindowBase
         {
             GameViewController.Instance.Show(nameof(DailyRewardSelectUI));
         }
-        else if (GameViewController.Instance.CheckSpecialOfferShow() && !GameViewController.Instance.SpecialRecommonUIHasOpen)
+        else if (GameViewController.Instance.CheckSpecialOfferShow() && !GameViewController.Instance.SpecialRecommendUIHasOpen)
         {
             GameViewController.Instance.Show(nameof(SpecialOfferUI));
         }

@@ -52,7 +52,7 @@ namespace BrivaRix.CallaVik.WordBound {
         /// <summary>
         /// Returns true as soon as any entry has the given LetterID.
         /// </summary>
-        private bool CharDataIsCludeTheLetter(List<GameCharData> charDatas, int letterID) {
+        private bool CharDataIncludesTheLetter(List<GameCharData> charDatas, int letterID) {
             bool issuc = false;
             for (int i = 0; i < charDatas.Count; i++) {
                 if (charDatas[i].LetterID == letterID) {

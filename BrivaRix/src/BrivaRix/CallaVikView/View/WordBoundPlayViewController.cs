@@ -19,8 +19,8 @@ namespace BrivaRix.CallaVikView.View
         public const int CLEAN_NUM = 1000;
         public const float RECORD_MOVE_TIME = 0.2f;
         public const float SHUFFLE_MOVE_TIME = 0.5f;
-        public const float HIT_MOVE_TIME = 0.6f;
-        public const float HIT_WAIT_TIME = 0.6f;
+        public const float HINT_MOVE_TIME = 0.6f;
+        public const float HINT_WAIT_TIME = 0.6f;
         public const float SETTLE_MOVE_SPEED = 150;
         public const float SETTLE_MOVE_TIME = 0.4f;
 
@@ -499,7 +499,7 @@ namespace BrivaRix.CallaVikView.View
                     if (gameHintData.IsSuc)
                     {
                         // Top-bar buttons are blocked while the hint flies. FinishHint unblocks
-                        // them and releases this lock after HIT_WAIT_TIME (0.6s).
+                        // them and releases this lock after HINT_WAIT_TIME (0.6s).
                         topTipsUI.ShieldButtonClick(true);
                         PlaySound(GameSoundType.Hint);
                         SetAnimationLock(true);
@@ -593,7 +593,7 @@ namespace BrivaRix.CallaVikView.View
 
         private IEnumerator FinishHint()
         {
-            yield return new WaitForSeconds(HIT_WAIT_TIME);
+            yield return new WaitForSeconds(HINT_WAIT_TIME);
             topTipsUI.ShieldButtonClick(false);
             this.SetAnimationLock(false);
         }
@@ -755,7 +755,7 @@ namespace BrivaRix.CallaVikView.View
             // The card flies for 0.6s from the hint button to the target slot; on arrival the slot
             // is revealed and the card's first child image is hidden, then the rest of the object
             // is destroyed 0.6s later.
-            hintTween = hintEffectTransform.DOMove(showCtrl.GetItemPosition(showID), HIT_MOVE_TIME).OnComplete(() =>
+            hintTween = hintEffectTransform.DOMove(showCtrl.GetItemPosition(showID), HINT_MOVE_TIME).OnComplete(() =>
             {
                 showCtrl.Refresh(gameShowDatas, false);
                 hintEffectTransform.GetChild(0).GetComponent<Image>().enabled = false;
@@ -766,7 +766,7 @@ namespace BrivaRix.CallaVikView.View
 
         public IEnumerator WaitHintaniEnd(GameObject effectTransform)
         {
-            yield return new WaitForSeconds(HIT_WAIT_TIME);
+            yield return new WaitForSeconds(HINT_WAIT_TIME);
             Destroy(effectTransform.gameObject);
             hintEffectTransform = null;
         }

@@ -26,7 +26,7 @@ namespace BrivaRix.NorteFen.View
 		/// <summary>
 		/// 促销界面是否已打开过
 		/// </summary>
-		public bool SpecialRecommonUIHasOpen { get; private set; }
+		public bool SpecialRecommendUIHasOpen { get; private set; }
 
 		#endregion
 
@@ -45,7 +45,7 @@ namespace BrivaRix.NorteFen.View
 			if (uiName == nameof(StartUI))
 				Close(nameof(PackUI));
 			if (uiName == nameof(SpecialOfferUI))
-				SpecialRecommonUIHasOpen = true;
+				SpecialRecommendUIHasOpen = true;
 			HiUIManager.Instance.Show(GetWindowData(uiName));
 		}
 
